@@ -1,0 +1,26 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class AngelOverheadSensor : MonoBehaviour
+{
+    public AngelOverheadSensor()
+    {
+    }
+
+    /// <summary>
+    /// Any trigger entry tells the GameMenuController on the parent to start running. The parent
+    /// must carry that component.
+    /// </summary>
+    public virtual void OnTriggerEnter()
+    {
+        GameMenuController menu = (GameMenuController)((Component)this.transform.parent).GetComponent(typeof(GameMenuController));
+        menu.StartRunning();
+        return;
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Draws a flat character whose sprite frame follows the viewing direction and a two-phase step
+/// cycle, and plays alternating footstep clips.
+/// </summary>
+[Serializable]
+public class BillboardCharacterHandler : MonoBehaviour
+{
+	public Material itsMaterial;
+	public AudioClip[] itsStepSound;
+	public float itsSoundVolume;
+	public float itsPhaseInterval;
+	public float itsPhaseSpread;
+	public float itsBillboardSize;
+	public float itsBillboardScale;
+	public float itsOffsetY;
+	public float itsFrontWeight;
+	/// <summary>
+	/// These camera fields are static and shared by every instance, so they are set once from the
+	/// first instance that starts and are taken from Camera.main.
+	/// </summary>
+	private static Camera itsCamera;
+	private static Transform itsCameraTransform;
+	private static float itsViewTestAs;
+	private static float itsViewTestBs;
+	private static float itsViewTestCs;
+	private Transform itsTransform;
+	private AudioSource itsAudioSource;
+	private GameObject itsBillboard;
+	private Transform itsBillboardTransform;
+	private Renderer itsBillboardRenderer;
+	private GameObject itsKnockDown;
+	private Mesh itsSquareMesh;
+	private int itsDirection;
+	private int itsPhase;
+	private float itsActualInterval;
+	private int itsUvIndexX;
+	private int itsUvIndexY;
+	private bool isHideOut;
+	private bool isInSight;
+	private bool isKnockDown;
+	private bool isAudioMute;
+	private float itsViewTestA;
+	private float itsViewTestB;
+	private float itsViewTestC;
+	private Vector2[][] itsUVsSet;
+
+	public BillboardCharacterHandler ()
+	{
+		itsStepSound = new AudioClip[2];
+		itsSoundVolume = 1f;
+		itsPhaseInterval = 0.5f;
+		itsBillboardSize = 1f;
+		itsBillboardScale = 1f;
+		itsFrontWeight = 0.5f;
+		// Eight UV sets indexed by phase*4+direction: two step phases times four facings.
+		itsUVsSet = new Vector2[][]{new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}, new Vector2[]{Vector2.zero}};
+	}
+
+	static BillboardCharacterHandler ()
+	{
+	}
+
+	public virtual void Start ()
+	{
+		BillboardCharacterHandler self = this;
+		Single halfAngle = (Single)0;
+		if (!(bool) (UnityEngine.Object) itsCamera) {
+			itsCamera = Camera.main;
+			itsCameraTransform = ((Component) itsCamera).transform;
+			// Converts the vertical field of view to the horizontal half-angle; 0.017453292 is
+			// degrees to radians.
+			halfAngle = Mathf.Atan(Mathf.Tan(itsCamera.fieldOfView * 0.017453292f / 2f) * itsCamera.aspect);
+			itsViewTestAs = -0.5f / Mathf.Sin(halfAngle);
+			itsViewTestBs = Mathf.Tan(1.5707964f - halfAngle);
+			// This is the distance at which one unit covers one screen pixel; the per-instance
+			// distance cutoff scales it by billboard size.
+			itsViewTestCs = Screen.height / 2 / Mathf.Tan(itsCamera.fieldOfView * 0.017453292f / 2f);
+		}
+		itsViewTestA = itsViewTestAs * itsBillboardSize;
+		itsViewTestB = itsViewTestBs;
+		itsViewTestC = Mathf.Min(itsViewTestCs * itsBillboardSize, itsCamera.farClipPlane);
+		StartCoroutine(self.StepSequence());
+	}
+
+	private System.Collections.IEnumerator StepSequence ()
+	{
+		// A random first delay of 0.5 to 1.5 intervals keeps characters out of step with each
+		// other.
+		yield return new WaitForSeconds(itsActualInterval * UnityEngine.Random.Range(0.5f, 1.5f));
+		while (!isKnockDown) {
+			// The phase flips between 0 and 1 on every step and selects both the clip and the UV
+			// row.
+			itsPhase = (int) ((itsPhase != 0) ? 0 : 1);
+			if (!isAudioMute && (bool) (UnityEngine.Object) itsStepSound[itsPhase]) {
+				itsAudioSource.PlayOneShot(itsStepSound[itsPhase], itsSoundVolume);
+			}
+			yield return new WaitForSeconds(itsActualInterval);
+		}
+	}
+
+	public virtual void Update ()
+	{
+		Vector3 cameraLocal = default(Vector3);
+		Vector3 viewerLocal = default(Vector3);
+		Single angle = (Single)0;
+		Single threshold = (Single)0;
+		bool visible = default(bool);
+		if (!isKnockDown) {
+			visible = false;
+			if (!isHideOut) {
+				cameraLocal = itsCameraTransform.InverseTransformPoint(itsTransform.position);
+				// Approximate frustum test in camera space: the point must sit in front of a side
+				// plane pushed outward by half the billboard size, and nearer than itsViewTestC.
+				if (!(itsViewTestA + Mathf.Abs(cameraLocal.x) * itsViewTestB >= cameraLocal.z)) {
+					visible = cameraLocal.z < itsViewTestC;
+				}
+			}
+			if (visible) {
+				viewerLocal = itsTransform.InverseTransformPoint(itsCameraTransform.position);
+				angle = Vector2.Angle(Vector2.up, new Vector2(viewerLocal.x, viewerLocal.z));
+				// Hysteresis of plus or minus 2 degrees stops front and back from flickering at
+				// the boundary. For example, with weight 0.5 the threshold is 92 while facing
+				// front or back and 88 otherwise.
+				threshold = 90f * itsFrontWeight + (itsDirection == 0 || itsDirection == 2 ? 2f : -2f);
+				if (!(angle >= threshold)) {
+					itsDirection = 0;
+				} else if (!(180f - threshold >= angle)) {
+					itsDirection = 2;
+				} else if (!(0f >= viewerLocal.x)) {
+					itsDirection = 1;
+				} else {
+					itsDirection = 3;
+				}
+				if (!isInSight) {
+					isInSight = true;
+					itsBillboardRenderer.enabled = true;
+				}
+				if (itsUvIndexX != itsDirection) {
+					// Turns the quad by 90 degrees per direction so that it faces the matching
+					// side.
+					itsBillboardTransform.eulerAngles = itsTransform.eulerAngles + Vector3.up * 90f * (Single) itsDirection;
+				}
+				if (itsUvIndexX != itsDirection || itsUvIndexY != itsPhase) {
+					itsSquareMesh.uv = itsUVsSet[checked(itsPhase * 4 + itsDirection)];
+				}
+				itsUvIndexX = itsDirection;
+				itsUvIndexY = itsPhase;
+			} else if (isInSight) {
+				isInSight = false;
+				itsBillboardRenderer.enabled = false;
+				// Setting these to -1 forces both the rotation and the UV refresh the next time
+				// the character is visible.
+				itsUvIndexX = (int) -1;
+				itsUvIndexY = (int) -1;
+			}
+		}
+	}
+
+	public virtual void CheckGround (float theBaseHight)
+	{
+		UnityEngine.Collider[] colliders = null;
+		UnityEngine.Collider hit = null;
+		Single groundHeight = (Single)0;
+		groundHeight = theBaseHight;
+		// Samples at y=0 within the billboard radius for other objects named "KnockDown" and
+		// ignores this character's own one.
+		colliders = Physics.OverlapSphere(new Vector3(itsTransform.position.x, 0f, itsTransform.position.z), 0.5f * itsBillboardSize);
+		if (colliders != null) {
+			System.Collections.IEnumerator enumerator = colliders.GetEnumerator() as System.Collections.IEnumerator;
+			while (enumerator.MoveNext()) {
+				object item = enumerator.Current;
+				if (!(item is UnityEngine.Collider)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Collider));
+				hit = (UnityEngine.Collider) item;
+				if ((UnityEngine.Object) ((Component) hit).gameObject != (UnityEngine.Object) itsKnockDown && ((UnityEngine.Object) ((Component) hit).gameObject).name == "KnockDown") {
+					groundHeight = Mathf.Max(groundHeight, ((Component) hit).transform.position.y);
+				}
+			}
+		}
+		// Lifts the knock-down 0.001 above the highest one found so that stacked ones do not
+		// z-fight.
+		float knockDownHeight = groundHeight + 0.001f;
+		UnityEngine.Vector3 position;
+		position = itsKnockDown.transform.position;
+		position.y = knockDownHeight;
+		itsKnockDown.transform.position = position;
+	}
+
+	public virtual void StandUp ()
+	{
+		BillboardCharacterHandler self = this;
+		if ((UnityEngine.Object) itsKnockDown) {
+			UnityEngine.Object.Destroy(itsKnockDown);
+		}
+		isKnockDown = (bool) false;
+		// Starts a fresh step coroutine, since the loop in the old one ends once the character is
+		// knocked down.
+		StartCoroutine(self.StepSequence());
+	}
+
+	public virtual void HideOut (bool theValue)
+	{
+		isHideOut = (bool) theValue;
+	}
+
+	public virtual void SetAudioMute (bool theValue)
+	{
+		isAudioMute = (bool) theValue;
+	}
+}

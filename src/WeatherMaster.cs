@@ -1,0 +1,143 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class WeatherMaster : MonoBehaviour
+{
+	public int itsMaxControllers;
+	public GameObject itsSnowman;
+	private WeatherController[] itsController;
+	private int itsControllerCount;
+	private GameObject[] itsSnowObjects;
+	private int itsWeatherIndex;
+	private int itsInputStatus;
+
+	public WeatherMaster ()
+	{
+	}
+
+	public virtual void Awake ()
+	{
+		DateTime now = default(DateTime);
+		int month = default(int);
+		int date = default(int);
+		Single snowChance = (Single)0;
+		itsController = new WeatherController[itsMaxControllers];
+		itsControllerCount = 0;
+		itsSnowObjects = new GameObject[4];
+		itsWeatherIndex = 0;
+		now = DateTime.Now;
+		month = now.Month;
+		// Encodes the date as month*100+day, so 24 December becomes 1224 and 25 December becomes
+		// 1225.
+		date = checked(month * 100 + now.Day);
+		int dateCode = (int) date;
+		// Snow is certain on 1224 and 1225, has a one-in-ten chance on any January day, and never
+		// happens otherwise.
+		snowChance = (dateCode != 1224) ? ((dateCode != 1225) ? (((float)month == 1) ? 0.1f : 0f) : 1f) : 1f;
+		if (!(UnityEngine.Random.value >= snowChance)) {
+			itsWeatherIndex = 1;
+		}
+		itsInputStatus = 0;
+	}
+
+	public virtual System.Collections.IEnumerator Start ()
+	{
+		// Waits one frame before spawning snowmen so that other objects have finished their own
+		// Awake and Start; the default clear weather needs no setup.
+		if (0 < itsWeatherIndex) {
+			yield return (object) null;
+			this.WeatherChanged1();
+		}
+	}
+
+	public virtual void Update ()
+	{
+		WeatherMaster master = this;
+		string input = null;
+		input = UnityEngine.Input.inputString;
+		// A single frame can deliver several characters at once, such as "YU"; a string like that
+		// matches no state and resets the sequence to zero.
+		if (input != string.Empty) {
+			int status = (int) itsInputStatus;
+			if (status == 0) {
+				itsInputStatus = (int) ((!(input == "Y")) ? 0 : 1);
+			} else if (status == 1) {
+				itsInputStatus = (int) ((!(input == "U")) ? 0 : 2);
+			} else if (status == 2) {
+				itsInputStatus = (int) ((!(input == "K")) ? 0 : 3);
+			} else if (status == 3) {
+				itsInputStatus = (int) ((!(input == "I")) ? 0 : 4);
+			} else {
+				itsInputStatus = (int) 0;
+			}
+		}
+		if (itsInputStatus == 4) {
+			itsInputStatus = (int) 0;
+			WeatherMaster target = this;
+			int nextIndex;
+			if (0 < itsWeatherIndex) {
+				nextIndex = 0;
+			} else {
+				nextIndex = 1;
+			}
+			target.itsWeatherIndex = (int) nextIndex;
+			master.WeatherChanged2();
+		}
+	}
+
+	/// <summary>
+	/// The new controller gets the current weather even when the array is full; controllers past
+	/// itsMaxControllers are not stored and miss later toggles.
+	/// </summary>
+	public virtual void RegistController (WeatherController theController)
+	{
+		theController.ChangeWeather((int) itsWeatherIndex);
+		if (itsControllerCount < itsMaxControllers) {
+			itsController[itsControllerCount] = theController;
+			itsControllerCount = (int) checked(itsControllerCount + 1);
+		}
+	}
+
+	/// <summary>
+	/// Index 1 spawns four snowmen 43 units from the origin on each axis; any other index destroys
+	/// whichever snowmen still exist.
+	/// </summary>
+	private void WeatherChanged1 ()
+	{
+		int index = default(int);
+		if (itsWeatherIndex == 1) {
+			itsSnowObjects[0] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(0f, 0.25f, 43f), Quaternion.identity);
+			itsSnowObjects[1] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(43f, 0.25f, 0f), Quaternion.identity);
+			itsSnowObjects[2] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(0f, 0.25f, -43f), Quaternion.identity);
+			itsSnowObjects[3] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(-43f, 0.25f, 0f), Quaternion.identity);
+		} else {
+			index = 0;
+			for (; index < itsSnowObjects.Length; ) {
+				// The Unity null check skips empty slots and snowmen that are already destroyed.
+				if ((UnityEngine.Object) itsSnowObjects[index]) {
+					UnityEngine.Object.Destroy((UnityEngine.Object) itsSnowObjects[index]);
+				}
+				checked { ++index; }
+			}
+		}
+		((EnemiesCaster) ((Component) this).GetComponent(typeof(EnemiesCaster))).ChangeWeather(itsWeatherIndex);
+	}
+
+	/// <summary>
+	/// Controllers are told first, then the snowmen and the EnemiesCaster are updated.
+	/// </summary>
+	private void WeatherChanged2 ()
+	{
+		WeatherMaster master = this;
+		int index = default(int);
+		if (0 < itsControllerCount) {
+			index = 0;
+			for (; index < itsControllerCount; ) {
+				itsController[index].ChangeWeather(itsWeatherIndex);
+				checked { ++index; }
+			}
+		}
+		master.WeatherChanged1();
+	}
+}
