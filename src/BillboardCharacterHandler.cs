@@ -63,6 +63,46 @@ public class BillboardCharacterHandler : MonoBehaviour
 	{
 	}
 
+	public virtual void Awake ()
+	{
+		Single half = (Single)0;
+		Single uMin = (Single)0;
+		Single vMin = (Single)0;
+		itsTransform = transform;
+		itsAudioSource = audio;
+		// The square is centred itsOffsetY above the character's origin and faces local +z.
+		half = itsBillboardSize * itsBillboardScale / 2f;
+		itsSquareMesh = new Mesh();
+		itsSquareMesh.vertices = new Vector3[]{new Vector3(-half, itsOffsetY - half, 0f), new Vector3(half, itsOffsetY - half, 0f), new Vector3(-half, itsOffsetY + half, 0f), new Vector3(half, itsOffsetY + half, 0f)};
+		itsSquareMesh.triangles = new int[]{0, 2, 1, 2, 3, 1};
+		// The sprite sheet holds the four facings across and the two step phases down, phase 0 on
+		// the upper row.
+		for (int phase = 0; phase < 2; phase++) {
+			for (int direction = 0; direction < 4; direction++) {
+				uMin = direction * 0.25f;
+				vMin = (1 - phase) * 0.5f;
+				itsUVsSet[phase * 4 + direction] = new Vector2[]{new Vector2(uMin, vMin), new Vector2(uMin + 0.25f, vMin), new Vector2(uMin, vMin + 0.5f), new Vector2(uMin + 0.25f, vMin + 0.5f)};
+			}
+		}
+		itsSquareMesh.uv = itsUVsSet[0];
+		itsSquareMesh.RecalculateBounds();
+		itsSquareMesh.RecalculateNormals();
+		itsBillboard = new GameObject("Billboard");
+		itsBillboardTransform = itsBillboard.transform;
+		itsBillboardTransform.parent = itsTransform;
+		itsBillboardTransform.localPosition = Vector3.zero;
+		itsBillboardTransform.localRotation = Quaternion.identity;
+		((MeshFilter) itsBillboard.AddComponent(typeof(MeshFilter))).mesh = itsSquareMesh;
+		itsBillboardRenderer = (Renderer) itsBillboard.AddComponent(typeof(MeshRenderer));
+		itsBillboardRenderer.material = itsMaterial;
+		// Hidden until Update finds the character in view; -1 forces the first facing and UV set.
+		itsBillboardRenderer.enabled = false;
+		isInSight = false;
+		itsUvIndexX = -1;
+		itsUvIndexY = -1;
+		itsActualInterval = itsPhaseInterval + UnityEngine.Random.Range(-itsPhaseSpread, itsPhaseSpread);
+	}
+
 	public virtual void Start ()
 	{
 		BillboardCharacterHandler self = this;
@@ -157,6 +197,31 @@ public class BillboardCharacterHandler : MonoBehaviour
 				itsUvIndexY = (int) -1;
 			}
 		}
+	}
+
+	public virtual void KnockDown (float theBaseHight)
+	{
+		Mesh flatMesh = null;
+		Single half = (Single)0;
+		// Ends the step cycle and hides the standing billboard.
+		isKnockDown = (bool) true;
+		isInSight = false;
+		itsBillboardRenderer.enabled = false;
+		// The marker is a flat copy of the current frame laid on the ground, a root object named
+		// "KnockDown" so that it can be found and swept up after the game.
+		half = itsBillboardSize * itsBillboardScale / 2f;
+		flatMesh = new Mesh();
+		flatMesh.vertices = new Vector3[]{new Vector3(-half, 0f, -half), new Vector3(half, 0f, -half), new Vector3(-half, 0f, half), new Vector3(half, 0f, half)};
+		flatMesh.triangles = new int[]{0, 2, 1, 2, 3, 1};
+		flatMesh.uv = itsSquareMesh.uv;
+		flatMesh.RecalculateBounds();
+		flatMesh.RecalculateNormals();
+		itsKnockDown = new GameObject("KnockDown");
+		itsKnockDown.transform.position = new Vector3(itsTransform.position.x, theBaseHight, itsTransform.position.z);
+		itsKnockDown.transform.eulerAngles = Vector3.up * itsTransform.eulerAngles.y;
+		((MeshFilter) itsKnockDown.AddComponent(typeof(MeshFilter))).mesh = flatMesh;
+		((Renderer) itsKnockDown.AddComponent(typeof(MeshRenderer))).material = itsMaterial;
+		((MeshCollider) itsKnockDown.AddComponent(typeof(MeshCollider))).sharedMesh = flatMesh;
 	}
 
 	public virtual void CheckGround (float theBaseHight)

@@ -84,9 +84,9 @@ public class DogMotor : MonoBehaviour
         {
             itsRunningDirection = 0;
         }
-        // Translate is local, so the vector is applied relative to the heading just set. Both the
-        // rotation and the vector must change together.
-        itsTransform.Translate(itsCurrentRunningVector * Time.deltaTime);
+        // The running vectors are world directions, and the heading set with each one faces the
+        // same way, so both must change together.
+        itsTransform.Translate(itsCurrentRunningVector * Time.deltaTime, Space.World);
     }
 
     public virtual void Main()
