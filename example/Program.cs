@@ -32,6 +32,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			foreach (GuiItem item in Driver.LastScreen) Console.WriteLine(item);
 		}
+		PlayerPrefs.Save();
 		Console.WriteLine(Driver.HasQuit ? "the game has quit" : "end of input");
 		return 0;
 	}

@@ -74,7 +74,7 @@ public static class World
 
 		GameObject runner = Prefab("Runner");
 		runner.tag = "Runner";
-		Add<RunnerMotor>(runner, m => { m.itsMaxSpeed = 6; m.itsMaxRotation = 120; });
+		Add<RunnerMotor>(runner, m => { m.itsMaxSpeed = 3.5f; m.itsMaxRotation = 90; });
 		GameObject runnerEffect = Effect("RunnerEffect");
 		Add<RunnerBehaviour>(runner, b => { b.itsOutLimit = 180; b.itsRunnerEffect = runnerEffect; b.itsMessageStyle = Style("Message"); });
 		Add<HeadSensor>(runner, h => { h.itsHitSoundClip = new AudioClip("HeadHit"); h.itsHitSoundVolume = 1; });
@@ -122,7 +122,8 @@ public static class World
 		GameObject player = new GameObject("Player");
 		player.tag = "Player";
 		player.transform.position = PlayerStart;
-		Add<CharacterController>(player, c => { c.height = 1; c.radius = 0.3f; });
+		// Characters rest at y 0.48, just under the 0.5 that the enemies' jump checks compare with.
+		Add<CharacterController>(player, c => { c.center = new Vector3(0, 0.02f, 0); c.height = 1; c.radius = 0.3f; });
 		Add<GamePlayerController>(player, p =>
 		{
 			p.itsStarsEffect1 = stars1; p.itsStarsEffect2 = stars2; p.itsMaxSpeed = 3; p.itsMaxJump = 5; p.itsMaxRotation = 90;
@@ -195,7 +196,7 @@ public static class World
 	{
 		GameObject enemy = Prefab(name);
 		enemy.tag = "Enemy";
-		Add<CharacterController>(enemy, c => { c.height = 1; c.radius = 0.3f; });
+		Add<CharacterController>(enemy, c => { c.center = new Vector3(0, 0.02f, 0); c.height = 1; c.radius = 0.3f; });
 		Add<EnemyMotor>(enemy, m => { m.itsDownEffect = downEffect; m.itsMaxSpeed = speed; m.itsMaxJump = 5; m.itsMaxRotation = 120; });
 		Add<BillboardCharacterHandler>(enemy, b =>
 		{

@@ -9,7 +9,8 @@ namespace UnityEngine
 	{
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
-		public static void Quit() { Driver.quit = true; }
+		/// Ends the loop; the player writes the preferences on quitting.
+		public static void Quit() { Driver.quit = true; PlayerPrefs.Save(); }
 	}
 
 	public static class Screen
