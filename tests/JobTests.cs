@@ -352,7 +352,13 @@ public class JobTests
 		Assert.True(minX < -46 && maxX > 46 && minZ < -46 && maxZ > 46, "the dog runs its square");
 		Assert.True(Vector3.Distance(chimeraStart, chimera.position) > 50);
 		Assert.Contains("ChimeraRoar", Driver.Sounds);
-		Assert.True(GameObject.Find("Mountain").transform.Find("MountainSmoke").GetComponent<ParticleEmitter>().emit);
+		Assert.Equal(30, GameObject.Find("AngelHalo").GetComponent<ParticleEmitter>().minEmission);
+		Transform mountain = GameObject.Find("Mountain").transform;
+		bool firstOfApril = System.DateTime.Now.Month == 4 && System.DateTime.Now.Day == 1;
+		Assert.Equal(!firstOfApril, mountain.Find("MountainSmoke").GetComponent<ParticleEmitter>().emit);
+		Driver.Wait(3601.2f - Time.time);
+		Assert.False(mountain.Find("MountainSmoke").GetComponent<ParticleEmitter>().emit);
+		Assert.True(mountain.Find("MountainEruption").GetComponent<ParticleEmitter>().emit && mountain.Find("MountainFire").GetComponent<ParticleEmitter>().emit);
 		Assert.Equal(0, Driver.Exceptions);
 	}
 

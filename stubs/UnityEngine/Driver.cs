@@ -96,19 +96,20 @@ namespace UnityEngine
 		{
 			if (quit) return;
 			Time.now = ++itsFrame * (double)Step;
-			foreach (MonoBehaviour b in Behaviours())
+			List<MonoBehaviour> all = Behaviours();
+			foreach (MonoBehaviour b in all)
 				if (b.isAwake && !b.isStarted && b.enabled && b)
 				{
 					b.isStarted = true;
 					if (Message(b, "Start", null) is IEnumerator routine) StartCoroutine(b, routine);
 				}
-			Each("FixedUpdate");
+			Each(all, "FixedUpdate");
 			CheckTriggers();
-			Each("Update");
+			Each(all, "Update");
 			RunCoroutines();
-			Each("LateUpdate");
+			Each(all, "LateUpdate");
 			GUI.drawn = new List<GuiItem>();
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in all)
 				if (b.isStarted && b.enabled && b)
 				{
 					GUI.matrix = Matrix4x4.identity;
@@ -131,9 +132,9 @@ namespace UnityEngine
 			return list;
 		}
 
-		private static void Each(string name)
+		private static void Each(List<MonoBehaviour> all, string name)
 		{
-			foreach (MonoBehaviour b in Behaviours()) if (b.isStarted && b.enabled && b) Message(b, name, null);
+			foreach (MonoBehaviour b in all) if (b.isStarted && b.enabled && b) Message(b, name, null);
 		}
 
 		internal static MethodInfo FindMessage(Type type, string name)
@@ -221,14 +222,16 @@ namespace UnityEngine
 		private static void CheckTriggers()
 		{
 			var all = new List<Collider>(Physics.All());
+			Bounds[] bounds = all.ConvertAll(c => c.bounds).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (Collider t in all)
+			for (int i = 0; i < all.Count; i++)
 			{
+				Collider t = all[i];
 				if (!t.isTrigger) continue;
-				Bounds tb = t.bounds;
-				foreach (Collider c in all)
+				for (int j = 0; j < all.Count; j++)
 				{
-					if (ReferenceEquals(c.gameObject, t.gameObject) || (c.isTrigger && c.id < t.id) || !tb.Intersects(c.bounds)) continue;
+					Collider c = all[j];
+					if (ReferenceEquals(c.gameObject, t.gameObject) || (c.isTrigger && c.id < t.id) || !bounds[i].Intersects(bounds[j])) continue;
 					now.Add((t, c));
 					if (overlaps.Contains((t, c))) continue;
 					SendTrigger(t.gameObject, c);
