@@ -19,19 +19,15 @@ public class LevelRules
 	[Fact]
 	public void AFailedGameUnlocksTheNextLevelOnlyPastThirtyFailures()
 	{
-		Play.New();
-		PlayerPrefs.SetFloat("HighScoreL0", 10000);
-		PlayerPrefs.SetInt("FailedGameL1", 299);
-		FailLevelOne();
-		Assert.Equal(300, PlayerPrefs.GetInt("FailedGameL1"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ClearLevel"));
-
-		Play.New();
-		PlayerPrefs.SetFloat("HighScoreL0", 10000);
-		PlayerPrefs.SetInt("FailedGameL1", 29);
-		FailLevelOne();
-		Assert.Equal(30, PlayerPrefs.GetInt("FailedGameL1"));
-		Assert.Equal(0, PlayerPrefs.GetInt("ClearLevel"));
+		foreach ((int failures, int unlocked) in new[] { (299, 1), (29, 0) })
+		{
+			Play.New();
+			PlayerPrefs.SetFloat("HighScoreL0", 10000);
+			PlayerPrefs.SetInt("FailedGameL1", failures);
+			FailLevelOne();
+			Assert.Equal(failures + 1, PlayerPrefs.GetInt("FailedGameL1"));
+			Assert.Equal(unlocked, PlayerPrefs.GetInt("ClearLevel"));
+		}
 		Assert.Equal(0, Driver.Exceptions);
 	}
 
