@@ -29,9 +29,8 @@ namespace UnityEngine
 		public static void Destroy(Object theObject)
 		{
 			if (!theObject) return;
-			if (theObject is GameObject go) Driver.MarkDestroy(go);
-			else if (theObject is Component c && !(c is Transform)) Driver.MarkDestroy(c);
-			else theObject.isDestroyed = true;
+			if (theObject is GameObject || (theObject is Component && !(theObject is Transform))) Driver.MarkDestroy(theObject);
+			else if (!(theObject is Component)) theObject.isDestroyed = true;
 		}
 
 		public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
