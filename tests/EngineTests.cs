@@ -23,14 +23,14 @@ public class FirstTests
 		Play.New();
 		var caster = Play.Master<EnemiesCaster>();
 		var first = (GameObject)Object.Instantiate(caster.GetEnemy(0), new Vector3(20, -0.65f, 20), Quaternion.identity);
-		Play.Until(() => first.GetComponent<EnemyMotor>().IsActive(), 3, "the enemy to rise");
+		Play.Until(() => first.GetComponent<EnemyMotor>().IsActive() && first.GetComponent<CharacterController>().isGrounded, 3, "the enemy to stand");
 		first.SendMessage("HeadSensorHit");
 		Play.Until(() => first.GetComponent<EnemyMotor>().IsKnockDown() == 2, 2, "the knock-down");
-		GameObject marker = GameObject.Find("KnockDown");
+		GameObject marker = Assert.Single(Driver.Roots, g => g.name == "KnockDown");
 		Assert.Equal(0.001f, marker.transform.position.y, 5);
 
 		var second = (GameObject)Object.Instantiate(caster.GetEnemy(0), new Vector3(first.transform.position.x, -0.65f, first.transform.position.z), Quaternion.identity);
-		Play.Until(() => second.GetComponent<EnemyMotor>().IsActive(), 3, "the second enemy to rise");
+		Play.Until(() => second.GetComponent<EnemyMotor>().IsActive() && second.GetComponent<CharacterController>().isGrounded, 3, "the second enemy to stand");
 		second.SendMessage("HeadSensorHit");
 		Play.Until(() => second.GetComponent<EnemyMotor>().IsKnockDown() == 2, 2, "the second knock-down");
 		GameObject[] markers = System.Array.FindAll(Driver.Roots, g => g.name == "KnockDown");
