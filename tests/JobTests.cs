@@ -118,7 +118,7 @@ public class JobTests
 		Driver.Wait(1);
 		Assert.InRange(PlayerPrefs.GetFloat("HighScoreL1"), 1, 200);
 		Assert.Equal(1, PlayerPrefs.GetInt("ClearLevel"));
-		Play.Until(() => GameObject.Find("AngelPrefab(Clone)"), 30, "the menu to come back");
+		Play.MenuBack("the menu to come back");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
 		Assert.True(Gone("KnockDown"));
 		Assert.InRange(Play.Player.position.magnitude, 2.15f, 2.85f);
@@ -130,13 +130,11 @@ public class JobTests
 	{
 		Play.New();
 		PlayerPrefs.SetInt("ClearLevel", 1);
-		Play.OpenMenu();
-		Driver.Press("0");
-		Play.Until(() => Play.Shows("経過時間："), 3, "the timer");
+		Play.StartLevel("0");
 		Play.AwaitKick(60, () => Play.Shows("やられた！"));
 		Play.Until(() => Play.Shows("失敗"), 5, "the failure");
 		Assert.Equal(1, PlayerPrefs.GetInt("FailedGameL0"));
-		Play.Until(() => GameObject.Find("AngelPrefab(Clone)"), 30, "the drive home");
+		Play.MenuBack("the drive home");
 		Assert.InRange(Play.Player.position.y, 0.4f, 0.52f);
 		Assert.InRange(Play.Player.position.magnitude, 2.15f, 2.85f);
 		Assert.Equal(0, Driver.Exceptions);
@@ -153,7 +151,7 @@ public class JobTests
 		Play.Until(() => Play.Shows("おや、僕と遊びたいのかい。"), 5, "the runner's message");
 		Play.StompAll(120, () => GameObject.FindGameObjectsWithTag("Runner"));
 		Play.Until(() => Play.Shows("勝利！"), 3, "the catch");
-		Play.Until(() => GameObject.Find("AngelPrefab(Clone)"), 30, "the menu to come back");
+		Play.MenuBack("the menu to come back");
 		Driver.Wait(1);
 		Driver.Hold(0.9f, "up");
 		Driver.Hold(0.06f, "space");
@@ -217,13 +215,12 @@ public class JobTests
 	public void EnemyRoster()
 	{
 		Play.New();
-		Play.OpenMenu();
-		Driver.Press("0");
+		Play.StartLevel("0");
 		Play.Until(() => Play.Shows("FaceGoblin"), 10, "a face");
 		Play.StompAll(60);
 		Driver.Wait(0.2f);
 		Assert.True(Play.Shows("FaceDown"));
-		Play.Until(() => GameObject.Find("AngelPrefab(Clone)"), 30, "the menu to come back");
+		Play.MenuBack("the menu to come back");
 		Assert.DoesNotContain(Driver.LastScreen, i => i.text.StartsWith("Face"));
 		Assert.Equal(0, Driver.Exceptions);
 	}

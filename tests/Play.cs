@@ -112,5 +112,19 @@ public static class Play
 		Driver.Wait(0.3f);
 	}
 
+	/// <summary>Opens the menu and starts a level with its digit key.</summary>
+	public static void StartLevel(string key)
+	{
+		OpenMenu();
+		Driver.Press(key);
+		Until(() => Shows("経過時間："), 3, "the timer");
+	}
+
+	/// <summary>Waits for the game to end and the angel's menu to come back.</summary>
+	public static void MenuBack(string what)
+	{
+		Until(() => GameObject.Find("AngelPrefab(Clone)"), 30, what);
+	}
+
 	public static void Click(GuiItem item) { Driver.Click(item.place.x + item.place.width / 2, item.place.y + item.place.height / 2); }
 }

@@ -7,9 +7,7 @@ public class LevelRules
 {
 	private static void FailLevelOne()
 	{
-		Play.OpenMenu();
-		Driver.Press("1");
-		Play.Until(() => Play.Shows("経過時間："), 3, "the timer");
+		Play.StartLevel("1");
 		Play.Walk(0, 16.4f);
 		Driver.Hold(0.06f, "up", "space");
 		Play.Until(() => Play.Player.position.y < 0, 3, "the fall");
@@ -61,8 +59,7 @@ public class LevelRules
 		Play.New();
 		PlayerPrefs.SetInt("ClearLevel", 2);
 		PlayerPrefs.SetInt("ProtectorLevel", 1);
-		Play.OpenMenu();
-		Driver.Press("0");
+		Play.StartLevel("0");
 		Play.Until(() => Play.Shows("防具+1"), 3, "the protector");
 		Driver.Frame();
 		Assert.InRange(float.Parse(Driver.LastScreen.SkipWhile(i => i.text != "経過時間：").ElementAt(1).text), 1000, 1002);

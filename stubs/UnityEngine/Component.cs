@@ -21,7 +21,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return itsGameObject.audio; } }
 		public Camera camera { get { return itsGameObject.camera; } }
 		public ParticleEmitter particleEmitter { get { return itsGameObject.particleEmitter; } }
-		public Collider collider { get { return itsGameObject.collider; } }
 
 		public void SendMessage(string methodName) { itsGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { itsGameObject.SendMessage(methodName, value); }

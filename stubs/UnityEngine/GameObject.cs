@@ -53,7 +53,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public static GameObject Find(string name)
 		{
