@@ -73,7 +73,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 		// The square is centred itsOffsetY above the character's origin and faces local +z.
 		half = itsBillboardSize * itsBillboardScale / 2f;
 		itsSquareMesh = new Mesh();
-		itsSquareMesh.vertices = new Vector3[]{new Vector3(-half, itsOffsetY - half, 0f), new Vector3(half, itsOffsetY - half, 0f), new Vector3(-half, itsOffsetY + half, 0f), new Vector3(half, itsOffsetY + half, 0f)};
+		itsSquareMesh.vertices = new Vector3[]{new Vector3(half, itsOffsetY - half, 0f), new Vector3(-half, itsOffsetY - half, 0f), new Vector3(half, itsOffsetY + half, 0f), new Vector3(-half, itsOffsetY + half, 0f)};
 		itsSquareMesh.triangles = new int[]{0, 2, 1, 2, 3, 1};
 		// The sprite sheet holds the four facings across and the two step phases down, phase 0 on
 		// the upper row.

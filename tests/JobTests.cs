@@ -371,6 +371,11 @@ public class JobTests
 		int facing = Mathf.RoundToInt(Mathf.Repeat(billboard.eulerAngles.y - enemy.transform.eulerAngles.y, 360) / 90) % 4;
 		Vector2[] uv = billboard.GetComponent<MeshFilter>().mesh.uv;
 		Assert.Equal(facing * 0.25f, uv[0].x, 3);
+		Mesh square = billboard.GetComponent<MeshFilter>().mesh;
+		Camera view = Camera.main;
+		Assert.True(Vector3.Dot(billboard.rotation * square.normals[0], view.transform.position - billboard.position) > 0);
+		float right0 = view.WorldToViewportPoint(billboard.TransformPoint(square.vertices[0])).x, right1 = view.WorldToViewportPoint(billboard.TransformPoint(square.vertices[1])).x;
+		Assert.Equal(uv[1].x > uv[0].x, right1 > right0);
 		Assert.Contains(Driver.Sounds, s => s.StartsWith("Step"));
 		Play.Walk(180, 0);
 		Driver.Frame();
