@@ -369,9 +369,9 @@ public class JobTests
 		Transform billboard = enemy.transform.Find("Billboard");
 		Assert.True(billboard.GetComponent<Renderer>().enabled);
 		int facing = Mathf.RoundToInt(Mathf.Repeat(billboard.eulerAngles.y - enemy.transform.eulerAngles.y, 360) / 90) % 4;
-		Vector2[] uv = billboard.GetComponent<MeshFilter>().mesh.uv;
-		Assert.Equal(facing * 0.25f, uv[0].x, 3);
 		Mesh square = billboard.GetComponent<MeshFilter>().mesh;
+		Vector2[] uv = square.uv;
+		Assert.Equal(facing * 0.25f, uv[0].x, 3);
 		Camera view = Camera.main;
 		Assert.True(Vector3.Dot(billboard.rotation * square.normals[0], view.transform.position - billboard.position) > 0);
 		float right0 = view.WorldToViewportPoint(billboard.TransformPoint(square.vertices[0])).x, right1 = view.WorldToViewportPoint(billboard.TransformPoint(square.vertices[1])).x;
