@@ -36,7 +36,7 @@ public class AngelMotor : MonoBehaviour
     {
         this.itsTransform = base.transform;
         // Placeholder direction far behind, used until the first FixedUpdate computes a real one.
-        this.itsPlayerDirection = Vector3.forward * -100f;
+        this.itsPlayerDirection = Vector2.up * -100f;
         // Starts descending at 2.5 units/s until it drops below y 0.68.
         this.itsSpeedV = -2.5f;
     }

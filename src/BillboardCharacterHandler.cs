@@ -42,6 +42,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 	private bool isInSight;
 	private bool isKnockDown;
 	private bool isAudioMute;
+	private bool isStepping;
 	private float itsViewTestA;
 	private float itsViewTestB;
 	private float itsViewTestC;
@@ -129,6 +130,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 	{
 		// A random first delay of 0.5 to 1.5 intervals keeps characters out of step with each
 		// other.
+		isStepping = true;
 		yield return new WaitForSeconds(itsActualInterval * UnityEngine.Random.Range(0.5f, 1.5f));
 		while (!isKnockDown) {
 			// The phase flips between 0 and 1 on every step and selects both the clip and the UV
@@ -139,6 +141,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 			}
 			yield return new WaitForSeconds(itsActualInterval);
 		}
+		isStepping = false;
 	}
 
 	public virtual void Update ()
@@ -162,8 +165,8 @@ public class BillboardCharacterHandler : MonoBehaviour
 				viewerLocal = itsTransform.InverseTransformPoint(itsCameraTransform.position);
 				angle = Vector2.Angle(Vector2.up, new Vector2(viewerLocal.x, viewerLocal.z));
 				// Hysteresis of plus or minus 2 degrees stops front and back from flickering at
-				// the boundary. For example, with weight 0.5 the threshold is 92 while facing
-				// front or back and 88 otherwise.
+				// the boundary. For example, with weight 0.5 the threshold is 47 while facing
+				// front or back and 43 otherwise.
 				threshold = 90f * itsFrontWeight + (itsDirection == 0 || itsDirection == 2 ? 2f : -2f);
 				if (!(angle >= threshold)) {
 					itsDirection = 0;
@@ -260,9 +263,9 @@ public class BillboardCharacterHandler : MonoBehaviour
 			UnityEngine.Object.Destroy(itsKnockDown);
 		}
 		isKnockDown = (bool) false;
-		// Starts a fresh step coroutine, since the loop in the old one ends once the character is
-		// knocked down.
-		StartCoroutine(self.StepSequence());
+		// Starts a fresh step coroutine once the old one has ended; one still waiting out its step
+		// when a quick revival comes keeps running, so the steps do not double.
+		if (!isStepping) StartCoroutine(self.StepSequence());
 	}
 
 	public virtual void HideOut (bool theValue)

@@ -158,7 +158,9 @@ public class GamePlayerController : MonoBehaviour
                     if (itsSpeedF != 0)
                         itsSpeedR *= 0.5f;
                 }
-            else if (!(0.44f >= itsTransform.position.y))
+            // Gravity acts above 0.44, and below it too while falling above y 0, so that walking
+            // off the field's edge falls; otherwise a player below 0.44 floats back up.
+            else if (!(0.44f >= itsTransform.position.y) || (0 > itsSpeedV && !(0 > itsTransform.position.y)))
             {
                 itsSpeedV -= 10 * Time.deltaTime;
                 if (Input.GetButton("Void"))

@@ -69,7 +69,7 @@ public class GobzombiBehaviour : MonoBehaviour {
 						}else if(itsTransform.position.y < 0.5f){
 							// Outside the jump cone, random jumps are tried each frame while
 							// grounded: about 0.7% per frame when the king is above y=0 and behind
-							// this minion, otherwise 2.7%.
+							// this minion, none when he is up in front of it, 2.7% while he is down.
 							if(Vector2.Angle(aTargetDir, Vector2.up)  < itsJumpAngle){
 								if(aTargetPos.y < 0.7f &&
 								   aTargetDist < itsJumpDistance){

@@ -56,6 +56,10 @@ public class JobTests
 		Assert.InRange(Play.Player.position.x, 47, 50);
 		Driver.Hold(0.06f, "up", "space");
 		Play.Until(() => Play.Player.position.y < 0, 3, "the fall off the edge");
+		Play.New();
+		Driver.Wait(1);
+		Play.Walk(90, 18);
+		Play.Until(() => Play.Player.position.y < 0, 3, "the walk off the edge");
 		Assert.Equal(0, Driver.Exceptions);
 	}
 

@@ -159,6 +159,13 @@ public class TileRules
 
 public class EnemyRules
 {
+	private static int StepsIn(float seconds)
+	{
+		int before = Driver.Sounds.Count(s => s.StartsWith("Step"));
+		Driver.Wait(seconds);
+		return Driver.Sounds.Count(s => s.StartsWith("Step")) - before;
+	}
+
 	[Fact]
 	public void AlbilinChasesRetreatsAndGoesHome()
 	{
@@ -196,6 +203,12 @@ public class EnemyRules
 		Play.Until(() => motor.IsKnockDown() == 0, 20, "the revival");
 		Assert.True(GameObject.Find("EncourageEffect(Clone)"));
 		Play.Until(() => motor.IsActive(), 3, "the minion's second rise");
+		int steps = StepsIn(3);
+		minion.SendMessage("HeadSensorHit");
+		Play.Until(() => motor.IsKnockDown() == 2, 3, "the second knock-down");
+		Play.Until(() => motor.IsKnockDown() == 0, 0.1f, "the quick revival");
+		Play.Until(() => motor.IsActive(), 3, "the minion's third rise");
+		Assert.InRange(StepsIn(3), steps - 3, steps + 3);
 		Assert.Equal(0, Driver.Exceptions);
 	}
 }
