@@ -101,10 +101,9 @@ public class AngelMotor : MonoBehaviour
 
     public virtual void GoAway()
     {
-        AngelMotor motor = this;
         // A speed of 1 or more selects the leaving branch in FixedUpdate.
         this.itsSpeedV = 1.5f;
-        StartCoroutine_Auto(motor.PlayOutSound());
+        StartCoroutine_Auto(this.PlayOutSound());
         return;
     }
 

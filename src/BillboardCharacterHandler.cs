@@ -106,7 +106,6 @@ public class BillboardCharacterHandler : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		BillboardCharacterHandler self = this;
 		Single halfAngle = (Single)0;
 		if (!(bool) (UnityEngine.Object) itsCamera) {
 			itsCamera = Camera.main;
@@ -123,7 +122,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 		itsViewTestA = itsViewTestAs * itsBillboardSize;
 		itsViewTestB = itsViewTestBs;
 		itsViewTestC = Mathf.Min(itsViewTestCs * itsBillboardSize, itsCamera.farClipPlane);
-		StartCoroutine(self.StepSequence());
+		StartCoroutine(StepSequence());
 	}
 
 	private System.Collections.IEnumerator StepSequence ()
@@ -249,23 +248,21 @@ public class BillboardCharacterHandler : MonoBehaviour
 		}
 		// Lifts the knock-down 0.001 above the highest one found so that stacked ones do not
 		// z-fight.
-		float knockDownHeight = groundHeight + 0.001f;
 		UnityEngine.Vector3 position;
 		position = itsKnockDown.transform.position;
-		position.y = knockDownHeight;
+		position.y = groundHeight + 0.001f;
 		itsKnockDown.transform.position = position;
 	}
 
 	public virtual void StandUp ()
 	{
-		BillboardCharacterHandler self = this;
 		if ((UnityEngine.Object) itsKnockDown) {
 			UnityEngine.Object.Destroy(itsKnockDown);
 		}
 		isKnockDown = (bool) false;
 		// Starts a fresh step coroutine once the old one has ended; one still waiting out its step
 		// when a quick revival comes keeps running, so the steps do not double.
-		if (!isStepping) StartCoroutine(self.StepSequence());
+		if (!isStepping) StartCoroutine(StepSequence());
 	}
 
 	public virtual void HideOut (bool theValue)

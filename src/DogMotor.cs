@@ -42,9 +42,8 @@ public class DogMotor : MonoBehaviour
 
     public virtual void Update()
     {
-        int num = this.itsRunningDirection;
         // Each edge switches to the next leg in the order 0→3→2→1→0.
-        if (num == 0)
+        if (itsRunningDirection == 0)
         {
             if (itsTransform.position.z > 46.5f)
             {
@@ -53,7 +52,7 @@ public class DogMotor : MonoBehaviour
                 itsCurrentRunningVector = itsRunningVector[itsRunningDirection];
             }
         }
-        else if (num == 1)
+        else if (itsRunningDirection == 1)
         {
             if (itsTransform.position.x > 46.5f)
             {
@@ -62,7 +61,7 @@ public class DogMotor : MonoBehaviour
                 itsCurrentRunningVector = itsRunningVector[itsRunningDirection];
             }
         }
-        else if (num == 2)
+        else if (itsRunningDirection == 2)
         {
             if (itsTransform.position.z < -46.5f)
             {
@@ -71,7 +70,7 @@ public class DogMotor : MonoBehaviour
                 itsCurrentRunningVector = itsRunningVector[itsRunningDirection];
             }
         }
-        else if (num == 3)
+        else if (itsRunningDirection == 3)
         {
             if (itsTransform.position.x < -46.5f)
             {

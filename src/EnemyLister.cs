@@ -95,11 +95,10 @@ public class EnemyLister : MonoBehaviour
 
     public virtual void EnemyGone(int theIndex)
     {
-        EnemyLister enemyLister = this;
         // A negative index is ignored, but the emptiness check still runs.
         if (0 <= theIndex)
-            enemyLister.itsEnemyFace[theIndex] = null;
-        enemyLister.EnemyTest();
+            this.itsEnemyFace[theIndex] = null;
+        this.EnemyTest();
     }
 
     public virtual void EnemyDown(int theIndex, bool theValue)

@@ -157,10 +157,7 @@ public class GameMenuController : MonoBehaviour
         if (isMenuAvail)
         {
             GUI.matrix = itsGuiMatrix;
-            // Copied so that a button changing itsMenuStatus takes effect on the next OnGUI pass
-            // and not halfway through this page.
-            int menuStatus = itsMenuStatus;
-            if (menuStatus == 0)
+            if (itsMenuStatus == 0)
             {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "ちょっと遊んで行くかい？", itsMenuStyle);
@@ -190,7 +187,7 @@ public class GameMenuController : MonoBehaviour
                 }
                 GUI.EndGroup();
             }
-            else if (menuStatus == 10)
+            else if (itsMenuStatus == 10)
             {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "レベルを選んでね。", itsMenuStyle);
@@ -228,7 +225,7 @@ public class GameMenuController : MonoBehaviour
                 }
                 GUI.EndGroup();
             }
-            else if (menuStatus == 20)
+            else if (itsMenuStatus == 20)
             {
                 GUI.BeginGroup(new Rect(10, 350, 780, 240));
                 GUI.Label(new Rect(0, 0, 780, 40), "このフィールドに現れる小鬼たちを全て倒すんだ。", itsMenuStyle);
@@ -242,9 +239,9 @@ public class GameMenuController : MonoBehaviour
                 }
                 GUI.EndGroup();
             }
-            else if (menuStatus == 30)
+            else if (itsMenuStatus == 30)
                 GUI.Window(0, new Rect(0, 0, 800, 600), windowId => HelpWindow(), itsHelpString[itsHelpPage], itsHelpStyle);
-            else if (menuStatus == 40)
+            else if (itsMenuStatus == 40)
             {
                 // In the editor or web player the application cannot quit, so only an explanation
                 // is shown and no 99 status is set.

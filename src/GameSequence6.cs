@@ -85,7 +85,6 @@ public class GameSequence6 : MonoBehaviour
 	/// </summary>
 	private int	CountEnemies()
 	{
-		GameObject		aGameEnemy;
 		int		aCnt;
 		
 		aCnt = 0;
@@ -94,8 +93,7 @@ public class GameSequence6 : MonoBehaviour
 		{
 			foreach ( GameObject aEnemy in itsGameEnemies )
 			{
-				aGameEnemy = aEnemy as GameObject;
-				if ( 0 < aGameEnemy.transform.position.y ) aCnt++;
+				if ( 0 < aEnemy.transform.position.y ) aCnt++;
 			}
 		}
 		return	aCnt;

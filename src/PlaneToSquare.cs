@@ -19,7 +19,6 @@ public class PlaneToSquare : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		PlaneToSquare self = this;
 		Vector3[] vertices = null;
 		int[] triangles = null;
 		Vector4[] tangents = null;
@@ -52,7 +51,7 @@ public class PlaneToSquare : MonoBehaviour
 		// Tangents are set after Optimize and RecalculateNormals so those steps cannot discard
 		// them.
 		itsMesh.tangents = (Vector4[]) tangents;
-		self.SetupUV();
+		SetupUV();
 		meshCollider = (MeshCollider) ((Component) this).GetComponent(typeof(MeshCollider));
 		if ((UnityEngine.Object) meshCollider) {
 			if (((Collider) meshCollider).enabled) {
@@ -67,10 +66,9 @@ public class PlaneToSquare : MonoBehaviour
 
 	public virtual void SetUV (Rect theRect, int theDirection)
 	{
-		PlaneToSquare self = this;
 		itsUvRect = (Rect) theRect;
 		itsUvDirection = (int) theDirection;
-		self.SetupUV();
+		SetupUV();
 	}
 
 	private void SetupUV ()
@@ -87,18 +85,17 @@ public class PlaneToSquare : MonoBehaviour
 		vBottom = 1f - Mathf.Clamp(itsUvRect.yMax, 0f, 1f);
 		uvs = new Vector2[4];
 		// Direction 0 to 3 turns the UVs by a quarter turn each; any other value behaves like 3.
-		int direction = (int) itsUvDirection;
-		if (direction == 0) {
+		if (itsUvDirection == 0) {
 			uvs[0] = new Vector2(uMin, vTop);
 			uvs[1] = new Vector2(uMax, vTop);
 			uvs[2] = new Vector2(uMin, vBottom);
 			uvs[3] = new Vector2(uMax, vBottom);
-		} else if (direction == 1) {
+		} else if (itsUvDirection == 1) {
 			uvs[1] = new Vector2(uMin, vTop);
 			uvs[3] = new Vector2(uMax, vTop);
 			uvs[0] = new Vector2(uMin, vBottom);
 			uvs[2] = new Vector2(uMax, vBottom);
-		} else if (direction == 2) {
+		} else if (itsUvDirection == 2) {
 			uvs[3] = new Vector2(uMin, vTop);
 			uvs[2] = new Vector2(uMax, vTop);
 			uvs[1] = new Vector2(uMin, vBottom);

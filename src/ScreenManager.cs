@@ -36,7 +36,6 @@ public class ScreenManager : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		ScreenManager self = this;
 		itsCamera = ((Component) this).camera;
 		itsStandardSize = new Vector2((Single) itsStandardWidth, (Single) itsStandardHeight);
 		// The factor 90 cancels out in the ratio. For example, 1920x1080 against a 1280x720 design
@@ -44,7 +43,7 @@ public class ScreenManager : MonoBehaviour
 		itsStandardAspect = 90f * itsStandardWidth / itsStandardHeight;
 		itsCurrentWidth = (int) itsStandardWidth;
 		itsCurrentHeight = (int) itsStandardHeight;
-		self.SetupAspect();
+		SetupAspect();
 	}
 
 	public virtual System.Collections.IEnumerator Start ()

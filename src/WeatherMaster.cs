@@ -31,10 +31,9 @@ public class WeatherMaster : MonoBehaviour
 		// Encodes the date as month*100+day, so 24 December becomes 1224 and 25 December becomes
 		// 1225.
 		date = checked(month * 100 + now.Day);
-		int dateCode = (int) date;
 		// Snow is certain on 1224 and 1225, has a one-in-ten chance on any January day, and never
 		// happens otherwise.
-		snowChance = (dateCode != 1224) ? ((dateCode != 1225) ? (((float)month == 1) ? 0.1f : 0f) : 1f) : 1f;
+		snowChance = (date != 1224) ? ((date != 1225) ? (((float)month == 1) ? 0.1f : 0f) : 1f) : 1f;
 		if (!(UnityEngine.Random.value >= snowChance)) {
 			itsWeatherIndex = 1;
 		}
@@ -53,20 +52,18 @@ public class WeatherMaster : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		WeatherMaster master = this;
 		string input = null;
 		input = UnityEngine.Input.inputString;
 		// A single frame can deliver several characters at once, such as "YU"; a string like that
 		// matches no state and resets the sequence to zero.
 		if (input != string.Empty) {
-			int status = (int) itsInputStatus;
-			if (status == 0) {
+			if (itsInputStatus == 0) {
 				itsInputStatus = (int) ((!(input == "Y")) ? 0 : 1);
-			} else if (status == 1) {
+			} else if (itsInputStatus == 1) {
 				itsInputStatus = (int) ((!(input == "U")) ? 0 : 2);
-			} else if (status == 2) {
+			} else if (itsInputStatus == 2) {
 				itsInputStatus = (int) ((!(input == "K")) ? 0 : 3);
-			} else if (status == 3) {
+			} else if (itsInputStatus == 3) {
 				itsInputStatus = (int) ((!(input == "I")) ? 0 : 4);
 			} else {
 				itsInputStatus = (int) 0;
@@ -74,15 +71,14 @@ public class WeatherMaster : MonoBehaviour
 		}
 		if (itsInputStatus == 4) {
 			itsInputStatus = (int) 0;
-			WeatherMaster target = this;
 			int nextIndex;
 			if (0 < itsWeatherIndex) {
 				nextIndex = 0;
 			} else {
 				nextIndex = 1;
 			}
-			target.itsWeatherIndex = (int) nextIndex;
-			master.WeatherChanged2();
+			itsWeatherIndex = (int) nextIndex;
+			WeatherChanged2();
 		}
 	}
 
@@ -129,7 +125,6 @@ public class WeatherMaster : MonoBehaviour
 	/// </summary>
 	private void WeatherChanged2 ()
 	{
-		WeatherMaster master = this;
 		int index = default(int);
 		if (0 < itsControllerCount) {
 			index = 0;
@@ -138,6 +133,6 @@ public class WeatherMaster : MonoBehaviour
 				checked { ++index; }
 			}
 		}
-		master.WeatherChanged1();
+		WeatherChanged1();
 	}
 }
