@@ -15,7 +15,7 @@ public class AngelOverheadSensor : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter()
     {
-        GameMenuController menu = (GameMenuController)((Component)this.transform.parent).GetComponent(typeof(GameMenuController));
+        GameMenuController menu = (GameMenuController)this.transform.parent.GetComponent(typeof(GameMenuController));
         menu.StartRunning();
         return;
     }

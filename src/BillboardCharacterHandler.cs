@@ -66,9 +66,9 @@ public class BillboardCharacterHandler : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		Single half = (Single)0;
-		Single uMin = (Single)0;
-		Single vMin = (Single)0;
+		Single half = 0;
+		Single uMin = 0;
+		Single vMin = 0;
 		itsTransform = transform;
 		itsAudioSource = audio;
 		// The square is centred itsOffsetY above the character's origin and faces local +z.
@@ -106,10 +106,10 @@ public class BillboardCharacterHandler : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		Single halfAngle = (Single)0;
-		if (!(bool) (UnityEngine.Object) itsCamera) {
+		Single halfAngle = 0;
+		if (!itsCamera) {
 			itsCamera = Camera.main;
-			itsCameraTransform = ((Component) itsCamera).transform;
+			itsCameraTransform = itsCamera.transform;
 			// Converts the vertical field of view to the horizontal half-angle; 0.017453292 is
 			// degrees to radians.
 			halfAngle = Mathf.Atan(Mathf.Tan(itsCamera.fieldOfView * 0.017453292f / 2f) * itsCamera.aspect);
@@ -134,8 +134,8 @@ public class BillboardCharacterHandler : MonoBehaviour
 		while (!isKnockDown) {
 			// The phase flips between 0 and 1 on every step and selects both the clip and the UV
 			// row.
-			itsPhase = (int) ((itsPhase != 0) ? 0 : 1);
-			if (!isAudioMute && (bool) (UnityEngine.Object) itsStepSound[itsPhase]) {
+			itsPhase = (itsPhase != 0) ? 0 : 1;
+			if (!isAudioMute && itsStepSound[itsPhase]) {
 				itsAudioSource.PlayOneShot(itsStepSound[itsPhase], itsSoundVolume);
 			}
 			yield return new WaitForSeconds(itsActualInterval);
@@ -147,8 +147,8 @@ public class BillboardCharacterHandler : MonoBehaviour
 	{
 		Vector3 cameraLocal = default(Vector3);
 		Vector3 viewerLocal = default(Vector3);
-		Single angle = (Single)0;
-		Single threshold = (Single)0;
+		Single angle = 0;
+		Single threshold = 0;
 		bool visible = default(bool);
 		if (!isKnockDown) {
 			visible = false;
@@ -183,10 +183,10 @@ public class BillboardCharacterHandler : MonoBehaviour
 				if (itsUvIndexX != itsDirection) {
 					// Turns the quad by 90 degrees per direction so that it faces the matching
 					// side.
-					itsBillboardTransform.eulerAngles = itsTransform.eulerAngles + Vector3.up * 90f * (Single) itsDirection;
+					itsBillboardTransform.eulerAngles = itsTransform.eulerAngles + Vector3.up * 90f * itsDirection;
 				}
 				if (itsUvIndexX != itsDirection || itsUvIndexY != itsPhase) {
-					itsSquareMesh.uv = itsUVsSet[checked(itsPhase * 4 + itsDirection)];
+					itsSquareMesh.uv = itsUVsSet[itsPhase * 4 + itsDirection];
 				}
 				itsUvIndexX = itsDirection;
 				itsUvIndexY = itsPhase;
@@ -195,8 +195,8 @@ public class BillboardCharacterHandler : MonoBehaviour
 				itsBillboardRenderer.enabled = false;
 				// Setting these to -1 forces both the rotation and the UV refresh the next time
 				// the character is visible.
-				itsUvIndexX = (int) -1;
-				itsUvIndexY = (int) -1;
+				itsUvIndexX = -1;
+				itsUvIndexY = -1;
 			}
 		}
 	}
@@ -204,9 +204,9 @@ public class BillboardCharacterHandler : MonoBehaviour
 	public virtual void KnockDown (float theBaseHight)
 	{
 		Mesh flatMesh = null;
-		Single half = (Single)0;
+		Single half = 0;
 		// Ends the step cycle and hides the standing billboard.
-		isKnockDown = (bool) true;
+		isKnockDown = true;
 		isInSight = false;
 		itsBillboardRenderer.enabled = false;
 		// The marker is a flat copy of the current frame laid on the ground, a root object named
@@ -230,7 +230,7 @@ public class BillboardCharacterHandler : MonoBehaviour
 	{
 		UnityEngine.Collider[] colliders = null;
 		UnityEngine.Collider hit = null;
-		Single groundHeight = (Single)0;
+		Single groundHeight = 0;
 		groundHeight = theBaseHight;
 		// Samples at y=0 within the billboard radius for other objects named "KnockDown" and
 		// ignores this character's own one.
@@ -241,8 +241,8 @@ public class BillboardCharacterHandler : MonoBehaviour
 				object item = enumerator.Current;
 				if (!(item is UnityEngine.Collider)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Collider));
 				hit = (UnityEngine.Collider) item;
-				if ((UnityEngine.Object) ((Component) hit).gameObject != (UnityEngine.Object) itsKnockDown && ((UnityEngine.Object) ((Component) hit).gameObject).name == "KnockDown") {
-					groundHeight = Mathf.Max(groundHeight, ((Component) hit).transform.position.y);
+				if (hit.gameObject != itsKnockDown && hit.gameObject.name == "KnockDown") {
+					groundHeight = Mathf.Max(groundHeight, hit.transform.position.y);
 				}
 			}
 		}
@@ -256,10 +256,10 @@ public class BillboardCharacterHandler : MonoBehaviour
 
 	public virtual void StandUp ()
 	{
-		if ((UnityEngine.Object) itsKnockDown) {
+		if (itsKnockDown) {
 			UnityEngine.Object.Destroy(itsKnockDown);
 		}
-		isKnockDown = (bool) false;
+		isKnockDown = false;
 		// Starts a fresh step coroutine once the old one has ended; one still waiting out its step
 		// when a quick revival comes keeps running, so the steps do not double.
 		if (!isStepping) StartCoroutine(StepSequence());
@@ -267,11 +267,11 @@ public class BillboardCharacterHandler : MonoBehaviour
 
 	public virtual void HideOut (bool theValue)
 	{
-		isHideOut = (bool) theValue;
+		isHideOut = theValue;
 	}
 
 	public virtual void SetAudioMute (bool theValue)
 	{
-		isAudioMute = (bool) theValue;
+		isAudioMute = theValue;
 	}
 }

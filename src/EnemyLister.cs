@@ -52,12 +52,12 @@ public class EnemyLister : MonoBehaviour
                     num3 = 578;
                     if (itsDownFlag[num])
                     {
-                        GUI.DrawTexture(new Rect((float)num2, (float)(num3 + 8), 24f, 8f), itsEnemyFace[num]);
-                        GUI.DrawTexture(new Rect((float)(num2 + 4), (float)num3, 16f, 16f), itsDownFacePicture);
+                        GUI.DrawTexture(new Rect(num2, num3 + 8, 24f, 8f), itsEnemyFace[num]);
+                        GUI.DrawTexture(new Rect(num2 + 4, num3, 16f, 16f), itsDownFacePicture);
                     }
                     else
                     {
-                        GUI.DrawTexture(new Rect((float)num2, (float)num3, 24f, 16f), itsEnemyFace[num]);
+                        GUI.DrawTexture(new Rect(num2, num3, 24f, 16f), itsEnemyFace[num]);
                     }
                 }
             }

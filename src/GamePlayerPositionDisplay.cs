@@ -9,7 +9,7 @@ public class GamePlayerPositionDisplay : UnityEngine.MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		itsTransform = ((UnityEngine.Component)this).transform;
+		itsTransform = transform;
 	}
 
 	public virtual void OnGUI ()

@@ -32,13 +32,13 @@ public class GameScoreManager : UnityEngine.MonoBehaviour
 		// of 1 when their keys are absent.
 		if (UnityEngine.PlayerPrefs.HasKey("HighScoreL0"))
 		{
-			itsScore[0] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL0", (float)1);
-			itsScore[1] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL1", (float)1);
-			itsScore[2] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL2", (float)1);
-			itsScore[3] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL3", (float)1);
-			itsScore[4] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL4", (float)1);
-			itsScore[5] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL5", (float)1);
-			itsScore[6] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL6", (float)1);
+			itsScore[0] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL0", 1);
+			itsScore[1] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL1", 1);
+			itsScore[2] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL2", 1);
+			itsScore[3] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL3", 1);
+			itsScore[4] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL4", 1);
+			itsScore[5] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL5", 1);
+			itsScore[6] = UnityEngine.PlayerPrefs.GetFloat("HighScoreL6", 1);
 		}
 		else
 		{
@@ -50,11 +50,11 @@ public class GameScoreManager : UnityEngine.MonoBehaviour
 		{
 			if (UnityEngine.PlayerPrefs.GetInt("BonusStageRevision", 0) < 1)
 			{
-				UnityEngine.PlayerPrefs.SetFloat("HighScoreL4", (float)10000);
+				UnityEngine.PlayerPrefs.SetFloat("HighScoreL4", 10000);
 				itsScore[4] = 10000;
 			}
-			UnityEngine.PlayerPrefs.SetFloat("HighScoreL5", (float)10000);
-			UnityEngine.PlayerPrefs.SetFloat("HighScoreL6", (float)10000);
+			UnityEngine.PlayerPrefs.SetFloat("HighScoreL5", 10000);
+			UnityEngine.PlayerPrefs.SetFloat("HighScoreL6", 10000);
 			itsScore[5] = 10000;
 			itsScore[6] = 10000;
 			UnityEngine.PlayerPrefs.SetInt("BonusStageRevision", 2);
@@ -71,41 +71,41 @@ public class GameScoreManager : UnityEngine.MonoBehaviour
 		if (0 < clearLevel)
 		{
 			UnityEngine.GUI.matrix = itsGuiMatrix;
-			UnityEngine.GUI.BeginGroup(new UnityEngine.Rect((float)580, (float)35, (float)170, (float)210), string.Empty);
-			UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)0, (float)170, (float)30), "成績記録", itsHeaderStyle);
+			UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(580, 35, 170, 210), string.Empty);
+			UnityEngine.GUI.Label(new UnityEngine.Rect(0, 0, 170, 30), "成績記録", itsHeaderStyle);
 			i = 1;
 			// Rows start at level 1 and go up to ClearLevel inclusive, so level 0 is never listed
 			// and ClearLevel above 6 would index past the seven-slot array.
 			while (i <= clearLevel)
 			{
-				UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)(i * 30), (float)170, (float)30), "Level-" + i, itsTitleStyle);
+				UnityEngine.GUI.Label(new UnityEngine.Rect(0, i * 30, 170, 30), "Level-" + i, itsTitleStyle);
 				// 10000 is the "no time yet" value set by ResetScores, so any stored time at or
 				// above it shows as dashes.
 				if (itsScore[i] < 10000)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)(i * 30), (float)170, (float)30), itsScore[i].ToString("F1"), itsScoreStyle);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(0, i * 30, 170, 30), itsScore[i].ToString("F1"), itsScoreStyle);
 				}
 				else
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)(i * 30), (float)170, (float)30), "---", itsScoreStyle);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(0, i * 30, 170, 30), "---", itsScoreStyle);
 				}
 				i = i + 1;
 			}
 			UnityEngine.GUI.EndGroup();
 			if (0 <= itsLastLevel)
 			{
-				UnityEngine.GUI.BeginGroup(new UnityEngine.Rect((float)50, (float)35, (float)170, (float)60), string.Empty);
-				UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)0, (float)170, (float)30), "直前のゲーム", itsHeaderStyle2);
-				UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)30, (float)170, (float)30), "Level-" + itsLastLevel, itsTitleStyle2);
+				UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(50, 35, 170, 60), string.Empty);
+				UnityEngine.GUI.Label(new UnityEngine.Rect(0, 0, 170, 30), "直前のゲーム", itsHeaderStyle2);
+				UnityEngine.GUI.Label(new UnityEngine.Rect(0, 30, 170, 30), "Level-" + itsLastLevel, itsTitleStyle2);
 				// GameStarted and GameFailed set the last score to -1, so zero or below reads as a
 				// failure.
 				if (0 < itsLastScore)
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)30, (float)170, (float)30), itsLastScore.ToString("F1"), itsScoreStyle2);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(0, 30, 170, 30), itsLastScore.ToString("F1"), itsScoreStyle2);
 				}
 				else
 				{
-					UnityEngine.GUI.Label(new UnityEngine.Rect((float)0, (float)30, (float)170, (float)30), "失敗", itsScoreStyle2);
+					UnityEngine.GUI.Label(new UnityEngine.Rect(0, 30, 170, 30), "失敗", itsScoreStyle2);
 				}
 				UnityEngine.GUI.EndGroup();
 			}
@@ -195,13 +195,13 @@ public class GameScoreManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void ResetScores ()
 	{
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL0", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL1", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL2", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL3", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL4", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL5", (float)10000);
-		UnityEngine.PlayerPrefs.SetFloat("HighScoreL6", (float)10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL0", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL1", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL2", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL3", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL4", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL5", 10000);
+		UnityEngine.PlayerPrefs.SetFloat("HighScoreL6", 10000);
 		UnityEngine.PlayerPrefs.SetInt("FailedGameL0", 0);
 		UnityEngine.PlayerPrefs.SetInt("FailedGameL1", 0);
 		UnityEngine.PlayerPrefs.SetInt("FailedGameL2", 0);

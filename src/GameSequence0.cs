@@ -20,13 +20,13 @@ public class GameSequence0 : MonoBehaviour
 		int i = default(int);
 		// The caster is static and shared across instances, so only the first wave to start looks
 		// up MasterCube.
-		if (!(bool)GameSequence0.itsEnemiesCaster)
+		if (!GameSequence0.itsEnemiesCaster)
 		{
 			GameSequence0.itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
 		}
-		itsEnemies = new GameObject[((System.Array)itsEnemiesIndex).Length];
+		itsEnemies = new GameObject[itsEnemiesIndex.Length];
 		i = 0;
-		while (i < ((System.Array)itsEnemiesIndex).Length)
+		while (i < itsEnemiesIndex.Length)
 		{
 			itsEnemies[i] = GameSequence0.itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
 			i = i + 1;

@@ -19,14 +19,14 @@ public class GameSequence1 : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		int i = default(int);
-		if (!(bool)GameSequence1.itsEnemiesCaster)
+		if (!GameSequence1.itsEnemiesCaster)
 		{
 			// Shared static lookup, done only if no earlier instance has set it.
 			GameSequence1.itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
 		}
-		itsEnemies = new GameObject[((System.Array)itsEnemiesIndex).Length];
+		itsEnemies = new GameObject[itsEnemiesIndex.Length];
 		i = 0;
-		while (i < ((System.Array)itsEnemiesIndex).Length)
+		while (i < itsEnemiesIndex.Length)
 		{
 			itsEnemies[i] = GameSequence1.itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
 			i = i + 1;

@@ -18,14 +18,14 @@ public class GameSequence2 : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		int i = default(int);
-		if (!(bool)GameSequence2.itsEnemiesCaster)
+		if (!GameSequence2.itsEnemiesCaster)
 		{
 			// Static lookup shared by all instances of this wave.
 			GameSequence2.itsEnemiesCaster = (EnemiesCaster)GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
 		}
-		itsEnemies = new GameObject[((System.Array)itsEnemiesIndex).Length];
+		itsEnemies = new GameObject[itsEnemiesIndex.Length];
 		i = 0;
-		while (i < ((System.Array)itsEnemiesIndex).Length)
+		while (i < itsEnemiesIndex.Length)
 		{
 			itsEnemies[i] = GameSequence2.itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
 			i = i + 1;

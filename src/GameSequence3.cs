@@ -29,7 +29,7 @@ public class GameSequence3 : UnityEngine.MonoBehaviour
 		// Prefabs are resolved once, in index order, so itsEnemies[i] always matches
 		// itsEnemiesIndex[i].
 		itsEnemies = new UnityEngine.GameObject[itsEnemiesIndex.Length];
-		for (int i = 0; i < itsEnemiesIndex.Length; i = checked(i + 1))
+		for (int i = 0; i < itsEnemiesIndex.Length; i++)
 		{
 			itsEnemies[i] = itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
 		}

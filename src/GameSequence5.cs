@@ -29,7 +29,7 @@ public class GameSequence5 : UnityEngine.MonoBehaviour
 			itsEnemiesCaster = (EnemiesCaster)UnityEngine.GameObject.Find("MasterCube").GetComponent(typeof(EnemiesCaster));
 		}
 		itsEnemies = new UnityEngine.GameObject[itsEnemiesIndex.Length];
-		for (int i = 0; i < itsEnemiesIndex.Length; i = checked(i + 1))
+		for (int i = 0; i < itsEnemiesIndex.Length; i++)
 		{
 			itsEnemies[i] = itsEnemiesCaster.GetEnemy(itsEnemiesIndex[i]);
 		}

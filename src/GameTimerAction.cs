@@ -51,9 +51,8 @@ public class GameTimerAction : MonoBehaviour
 	
 	/// <summary>
 	/// Each penalty unit adds 1000 to the elapsed time; for example, a penalty of 2 adds 2000.
-	/// checked makes an overflowing product throw instead of wrapping.
 	/// </summary>
-	public void	SetGameLevel( int theLevel, int thePenalty ){ itsGameLevel = theLevel; itsGamePenalty = checked(thePenalty*1000); }
+	public void	SetGameLevel( int theLevel, int thePenalty ){ itsGameLevel = theLevel; itsGamePenalty = thePenalty*1000; }
 	public void	GameClear()									{ isGameClear = true; }
 
 	public void	ChangeGuiMatrix( Matrix4x4 theGuiMatrix )	{ itsGuiMatrix = theGuiMatrix; }

@@ -41,42 +41,42 @@ public class PlaneToSquare : MonoBehaviour
 		tangents[1] = new Vector4(-1f, 0f, 0f, -1f);
 		tangents[2] = new Vector4(-1f, 0f, 0f, -1f);
 		tangents[3] = new Vector4(-1f, 0f, 0f, -1f);
-		itsMesh = ((MeshFilter) ((Component) this).GetComponent(typeof(MeshFilter))).mesh;
+		itsMesh = ((MeshFilter) GetComponent(typeof(MeshFilter))).mesh;
 		itsMesh.Clear();
-		itsMesh.vertices = (Vector3[]) vertices;
-		itsMesh.triangles = (int[]) triangles;
+		itsMesh.vertices = vertices;
+		itsMesh.triangles = triangles;
 		itsMesh.Optimize();
 		itsMesh.RecalculateBounds();
 		itsMesh.RecalculateNormals();
 		// Tangents are set after Optimize and RecalculateNormals so those steps cannot discard
 		// them.
-		itsMesh.tangents = (Vector4[]) tangents;
+		itsMesh.tangents = tangents;
 		SetupUV();
-		meshCollider = (MeshCollider) ((Component) this).GetComponent(typeof(MeshCollider));
-		if ((UnityEngine.Object) meshCollider) {
-			if (((Collider) meshCollider).enabled) {
-				meshCollider.sharedMesh = (Mesh) itsMesh;
+		meshCollider = (MeshCollider) GetComponent(typeof(MeshCollider));
+		if (meshCollider) {
+			if (meshCollider.enabled) {
+				meshCollider.sharedMesh = itsMesh;
 			} else {
-				((Collider) meshCollider).enabled = true;
-				meshCollider.sharedMesh = (Mesh) itsMesh;
-				((Collider) meshCollider).enabled = false;
+				meshCollider.enabled = true;
+				meshCollider.sharedMesh = itsMesh;
+				meshCollider.enabled = false;
 			}
 		}
 	}
 
 	public virtual void SetUV (Rect theRect, int theDirection)
 	{
-		itsUvRect = (Rect) theRect;
-		itsUvDirection = (int) theDirection;
+		itsUvRect = theRect;
+		itsUvDirection = theDirection;
 		SetupUV();
 	}
 
 	private void SetupUV ()
 	{
-		Single uMin = (Single)0;
-		Single uMax = (Single)0;
-		Single vTop = (Single)0;
-		Single vBottom = (Single)0;
+		Single uMin = 0;
+		Single uMax = 0;
+		Single vTop = 0;
+		Single vBottom = 0;
 		Vector2[] uvs = null;
 		uMin = Mathf.Clamp(itsUvRect.xMin, 0f, 1f);
 		uMax = Mathf.Clamp(itsUvRect.xMax, 0f, 1f);
@@ -106,6 +106,6 @@ public class PlaneToSquare : MonoBehaviour
 			uvs[3] = new Vector2(uMin, vBottom);
 			uvs[1] = new Vector2(uMax, vBottom);
 		}
-		itsMesh.uv = (Vector2[]) uvs;
+		itsMesh.uv = uvs;
 	}
 }

@@ -46,7 +46,7 @@ public class RunnerBehaviour : MonoBehaviour
             // Every 3 seconds an effect spawns half a unit above the runner if the player is
             // facing it within 45 degrees; the last check can fall up to 3 seconds past
             // itsOutTime.
-            yield return new WaitForSeconds((float)3);
+            yield return new WaitForSeconds(3);
             if (Vector3.Angle(Vector3.forward, itsPlayer.transform.InverseTransformPoint(transform.position)) < 45)
                 Instantiate(itsRunnerEffect, transform.position + Vector3.up * 0.5f, transform.rotation);
         }
@@ -59,22 +59,22 @@ public class RunnerBehaviour : MonoBehaviour
         // priority over the start message.
         if (!(2.5f >= transform.position.y))
         {
-            GUI.BeginGroup(new Rect((float)10, (float)350, (float)780, (float)240));
-            GUI.Label(new Rect((float)0, (float)0, (float)780, (float)40), "残念でした。時間切れだよ。", itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)50, (float)780, (float)40), string.Empty, itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)100, (float)780, (float)40), string.Empty, itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)150, (float)780, (float)40), string.Empty, itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)200, (float)780, (float)40), string.Empty, itsMessageStyle);
+            GUI.BeginGroup(new Rect(10, 350, 780, 240));
+            GUI.Label(new Rect(0, 0, 780, 40), "残念でした。時間切れだよ。", itsMessageStyle);
+            GUI.Label(new Rect(0, 50, 780, 40), string.Empty, itsMessageStyle);
+            GUI.Label(new Rect(0, 100, 780, 40), string.Empty, itsMessageStyle);
+            GUI.Label(new Rect(0, 150, 780, 40), string.Empty, itsMessageStyle);
+            GUI.Label(new Rect(0, 200, 780, 40), string.Empty, itsMessageStyle);
             GUI.EndGroup();
         }
         else if (isStartMessage)
         {
-            GUI.BeginGroup(new Rect((float)10, (float)350, (float)780, (float)240));
-            GUI.Label(new Rect((float)0, (float)0, (float)780, (float)40), "おや、僕と遊びたいのかい。", itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)50, (float)780, (float)40), "それなら捕まえてごらん。", itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)100, (float)780, (float)40), "制限時間は３分だよ。", itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)150, (float)780, (float)40), string.Empty, itsMessageStyle);
-            GUI.Label(new Rect((float)0, (float)200, (float)780, (float)40), string.Empty, itsMessageStyle);
+            GUI.BeginGroup(new Rect(10, 350, 780, 240));
+            GUI.Label(new Rect(0, 0, 780, 40), "おや、僕と遊びたいのかい。", itsMessageStyle);
+            GUI.Label(new Rect(0, 50, 780, 40), "それなら捕まえてごらん。", itsMessageStyle);
+            GUI.Label(new Rect(0, 100, 780, 40), "制限時間は３分だよ。", itsMessageStyle);
+            GUI.Label(new Rect(0, 150, 780, 40), string.Empty, itsMessageStyle);
+            GUI.Label(new Rect(0, 200, 780, 40), string.Empty, itsMessageStyle);
             GUI.EndGroup();
         }
     }

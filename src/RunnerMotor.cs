@@ -44,7 +44,7 @@ public class RunnerMotor : MonoBehaviour
             if (!(100 >= itsTransform.position.y))
             {
                 ((GameWorldController)GameObject.Find("MasterCube").GetComponent(typeof(GameWorldController))).GameBreak();
-                Destroy((Object)gameObject);
+                Destroy(gameObject);
             }
     }
     public virtual void FixedUpdate()
@@ -109,7 +109,7 @@ public class RunnerMotor : MonoBehaviour
         else  if (!(0.72f >= itsTransform.position.y))
             itsSpeedV = -0.05f;
         itsTransform.Rotate(Vector3.up * itsSpeedR * Time.deltaTime);
-        itsTransform.Translate(new Vector3((float)0, itsSpeedV, itsSpeedF) * Time.deltaTime);
+        itsTransform.Translate(new Vector3(0, itsSpeedV, itsSpeedF) * Time.deltaTime);
     }
     public virtual void CommandStart()
     {
@@ -132,6 +132,6 @@ public class RunnerMotor : MonoBehaviour
     public virtual void HeadSensorHit()
     {
         if (isRunnerActive)
-            Destroy((Object)gameObject);
+            Destroy(gameObject);
     }
 }

@@ -36,13 +36,13 @@ public class ScreenManager : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		itsCamera = ((Component) this).camera;
-		itsStandardSize = new Vector2((Single) itsStandardWidth, (Single) itsStandardHeight);
+		itsCamera = camera;
+		itsStandardSize = new Vector2(itsStandardWidth, itsStandardHeight);
 		// The factor 90 cancels out in the ratio. For example, 1920x1080 against a 1280x720 design
 		// gives itsAspectScale 1.
 		itsStandardAspect = 90f * itsStandardWidth / itsStandardHeight;
-		itsCurrentWidth = (int) itsStandardWidth;
-		itsCurrentHeight = (int) itsStandardHeight;
+		itsCurrentWidth = itsStandardWidth;
+		itsCurrentHeight = itsStandardHeight;
 		SetupAspect();
 	}
 
@@ -84,19 +84,19 @@ public class ScreenManager : MonoBehaviour
 
 	private void SetupAspect ()
 	{
-		Single viewRatio = (Single)0;
+		Single viewRatio = 0;
 		itsCurrentAspect = 90f * itsCurrentWidth / itsCurrentHeight;
 		itsAspectScale = itsCurrentAspect / itsStandardAspect;
-		itsCurrentSize = new Vector2((Single) itsCurrentWidth, (Single) itsCurrentHeight);
+		itsCurrentSize = new Vector2(itsCurrentWidth, itsCurrentHeight);
 		if (itsAspectScale == 1) {
 			// This camera is only needed when bars appear, so at an exact aspect match it is
 			// turned off.
-			if ((bool) (UnityEngine.Object) itsCamera) itsCamera.enabled = (bool) false;
+			if (itsCamera) itsCamera.enabled = false;
 			itsGuiScale = 1f * itsCurrentWidth / itsStandardWidth;
 			itsGuiOffset = Vector2.zero;
 			itsGuiView = Vector2.one;
 		} else {
-			if ((bool) (UnityEngine.Object) itsCamera) itsCamera.enabled = (bool) true;
+			if (itsCamera) itsCamera.enabled = true;
 			// A wider screen gives side bars, with the scale taken from height; a taller screen
 			// gives top and bottom bars, with the scale taken from width.
 			if (!(1 >= itsAspectScale)) {
@@ -115,7 +115,7 @@ public class ScreenManager : MonoBehaviour
 
 	public static float GetAspectScale ()
 	{
-		return (Single) itsAspectScale;
+		return itsAspectScale;
 	}
 
 	public static Matrix4x4 GetGuiMatrix (Vector2 thePosition, float theSize, float theAngle)
@@ -126,7 +126,7 @@ public class ScreenManager : MonoBehaviour
 		// Before any setup itsGuiScale is zero, so the matrix falls back to a plain stretch from
 		// the design size to the screen.
 		if (!(0 >= itsGuiScale)) {
-			position = Vector3.Scale((Vector3) itsCurrentSize, (Vector3) (itsGuiOffset + Vector2.Scale(thePosition, itsGuiView)));
+			position = Vector3.Scale(itsCurrentSize, itsGuiOffset + Vector2.Scale(thePosition, itsGuiView));
 			rotation = Quaternion.Euler(0f, 0f, theAngle);
 			scale = new Vector3(itsGuiScale, itsGuiScale, 1f) * theSize;
 		} else {

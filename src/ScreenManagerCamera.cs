@@ -19,28 +19,28 @@ public class ScreenManagerCamera : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		itsCamera = ((Component) this).camera;
-		itsCameraRect = (Rect) itsCamera.rect;
-		itsBaseRect = (Rect) itsCameraRect;
+		itsCamera = camera;
+		itsCameraRect = itsCamera.rect;
+		itsBaseRect = itsCameraRect;
 	}
 
 	public virtual void Start ()
 	{
-		itsAspectScale = (Single) ScreenManager.GetAspectScale();
+		itsAspectScale = ScreenManager.GetAspectScale();
 		this.ChangeAspect(itsAspectScale);
 	}
 
 	public virtual void ChangeRect (Rect theValue)
 	{
-		itsBaseRect = (Rect) theValue;
+		itsBaseRect = theValue;
 		this.ChangeAspect(itsAspectScale);
 	}
 
 	public virtual void ChangeAspect (float theScale)
 	{
-		itsAspectScale = (Single) theScale;
+		itsAspectScale = theScale;
 		if (itsAspectScale == 1.0f) {
-			itsCameraRect = (Rect) itsBaseRect;
+			itsCameraRect = itsBaseRect;
 		} else {
 			if (!(1 >= itsAspectScale)) {
 				itsCameraRect.y = 0f;
@@ -63,6 +63,6 @@ public class ScreenManagerCamera : MonoBehaviour
 				itsCameraRect.height = itsCameraRect.height * itsBaseRect.height;
 			}
 		}
-		itsCamera.rect = (Rect) itsCameraRect;
+		itsCamera.rect = itsCameraRect;
 	}
 }

@@ -14,6 +14,6 @@ public class ScreenManagerGui : MonoBehaviour
 
 	public virtual void ChangeMatrix (Matrix4x4 theGuiMatrix)
 	{
-		((Component) this).SendMessage("ChangeGuiMatrix", theGuiMatrix, SendMessageOptions.DontRequireReceiver);
+		SendMessage("ChangeGuiMatrix", theGuiMatrix, SendMessageOptions.DontRequireReceiver);
 	}
 }

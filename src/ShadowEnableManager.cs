@@ -33,13 +33,13 @@ public class ShadowEnableManager : MonoBehaviour
         var toggleValue = default(bool);
         var pictureIndex = default(int);
         GUI.matrix = itsGuiMatrix;
-        GUI.BeginGroup(new Rect((float)753, (float)24, (float)48, (float)24), string.Empty);
+        GUI.BeginGroup(new Rect(753, 24, 48, 24), string.Empty);
         // The full toggle is drawn only while itsToolDelay is ahead of the current time; otherwise
         // just the icon area is shown.
         if (!(Time.time >= itsToolDelay))
         {
-            GUI.Label(new Rect((float)0, (float)0, (float)48, (float)24), new GUIContent(string.Empty, "ShadowArea"), itsBackStyle);
-            toggleValue = GUI.Toggle(new Rect((float)5, (float)5, (float)15, (float)14), itsShadowEnable, string.Empty, itsControlStyle);
+            GUI.Label(new Rect(0, 0, 48, 24), new GUIContent(string.Empty, "ShadowArea"), itsBackStyle);
+            toggleValue = GUI.Toggle(new Rect(5, 5, 15, 14), itsShadowEnable, string.Empty, itsControlStyle);
             if (toggleValue != itsShadowEnable)
             {
                 itsShadowEnable = toggleValue;
@@ -49,14 +49,14 @@ public class ShadowEnableManager : MonoBehaviour
             }
         }
         else
-            GUI.Label(new Rect((float)24, (float)0, (float)24, (float)24), new GUIContent(string.Empty, "ShadowArea"));
+            GUI.Label(new Rect(24, 0, 24, 24), new GUIContent(string.Empty, "ShadowArea"));
         // Hovering the area with a visible cursor keeps the control open for another 0.5 seconds.
         if (GUI.tooltip == "ShadowArea" && Screen.showCursor)
             itsToolDelay = Time.time + 0.5f;
         // Index 0 is the disabled picture and 1 the enabled one, so the array needs at least two
         // entries.
         pictureIndex = !itsShadowEnable ? 0 : 1;
-        GUI.DrawTexture(new Rect((float)27, (float)4, (float)16, (float)16), itsShadowEnablePicture[pictureIndex]);
+        GUI.DrawTexture(new Rect(27, 4, 16, 16), itsShadowEnablePicture[pictureIndex]);
         GUI.EndGroup();
     }
     public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix)

@@ -24,7 +24,7 @@ public class ShadowProjectorController : MonoBehaviour
         itsProjector.enabled = false;
         // Viewport-space box: x from -0.05 to 1.05, y from -1.1 to 1.1, z (depth) from 0 to
         // itsViewRange.
-        itsViewBounds = new Bounds(new Vector3(0.5f, (float)0, itsViewRange * 0.5f), new Vector3(1.1f, 2.2f, itsViewRange));
+        itsViewBounds = new Bounds(new Vector3(0.5f, 0, itsViewRange * 0.5f), new Vector3(1.1f, 2.2f, itsViewRange));
     }
     public virtual void LateUpdate()
     {

@@ -17,7 +17,7 @@ public class SnowmanBehavior : MonoBehaviour
         itsTransform = transform;
         // Initial values place the target far behind so nothing triggers before the first
         // FixedUpdate.
-        itsTargetDirection = new Vector2((float)0, (float)(-100));
+        itsTargetDirection = new Vector2(0, -100);
         itsTargetDistance = 100;
         itsTargetAngle = 180;
         isInDestructSequence = false;
@@ -73,6 +73,6 @@ public class SnowmanBehavior : MonoBehaviour
         // snowflakes.
         yield return new WaitForSeconds(0.05f);
         Instantiate(itsSnowflakes, itsTransform.position, itsTransform.rotation);
-        Destroy((Object)gameObject);
+        Destroy(gameObject);
     }
 }

@@ -32,11 +32,11 @@ public class SoundVolumeManager : MonoBehaviour
         var sliderValue = default(float);
         var pictureIndex = default(int);
         GUI.matrix = itsGuiMatrix;
-        GUI.BeginGroup(new Rect((float)701, (float)0, (float)100, (float)24), string.Empty);
+        GUI.BeginGroup(new Rect(701, 0, 100, 24), string.Empty);
         if (!(Time.time >= itsToolDelay))
         {
-            GUI.Label(new Rect((float)0, (float)0, (float)100, (float)24), new GUIContent(string.Empty, "SoundArea"), itsBackStyle);
-            sliderValue = GUI.HorizontalSlider(new Rect((float)5, (float)6, (float)70, (float)12), itsVoluneLevel, (float)0, (float)1, itsHzSliderBaseStyle, itsHzSliderThumbStyle);
+            GUI.Label(new Rect(0, 0, 100, 24), new GUIContent(string.Empty, "SoundArea"), itsBackStyle);
+            sliderValue = GUI.HorizontalSlider(new Rect(5, 6, 70, 12), itsVoluneLevel, 0, 1, itsHzSliderBaseStyle, itsHzSliderThumbStyle);
             if (sliderValue != itsVoluneLevel)
             {
                 itsVoluneLevel = sliderValue;
@@ -46,14 +46,14 @@ public class SoundVolumeManager : MonoBehaviour
             }
         }
         else
-            GUI.Label(new Rect((float)76, (float)0, (float)24, (float)24), new GUIContent(string.Empty, "SoundArea"));
+            GUI.Label(new Rect(76, 0, 24, 24), new GUIContent(string.Empty, "SoundArea"));
         // Hovering with a visible cursor keeps the slider open for another 0.5 seconds.
         if (GUI.tooltip == "SoundArea" && Screen.showCursor)
             itsToolDelay = Time.time + 0.5f;
         // Icon index: 0 up to 0.1, 1 up to 0.4, 2 up to 0.7, 3 above; e.g. 0.8 shows picture 3, so
         // four pictures are needed.
         pictureIndex = 0.4f >= itsVoluneLevel ? 0.1f >= itsVoluneLevel ? 0 : 1 : 0.7f >= itsVoluneLevel ? 2 : 3;
-        GUI.DrawTexture(new Rect((float)80, (float)4, (float)16, (float)16), itsSoundVolumePicture[pictureIndex]);
+        GUI.DrawTexture(new Rect(80, 4, 16, 16), itsSoundVolumePicture[pictureIndex]);
         GUI.EndGroup();
     }
     public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix)

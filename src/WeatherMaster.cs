@@ -21,7 +21,7 @@ public class WeatherMaster : MonoBehaviour
 		DateTime now = default(DateTime);
 		int month = default(int);
 		int date = default(int);
-		Single snowChance = (Single)0;
+		Single snowChance = 0;
 		itsController = new WeatherController[itsMaxControllers];
 		itsControllerCount = 0;
 		itsSnowObjects = new GameObject[4];
@@ -30,10 +30,10 @@ public class WeatherMaster : MonoBehaviour
 		month = now.Month;
 		// Encodes the date as month*100+day, so 24 December becomes 1224 and 25 December becomes
 		// 1225.
-		date = checked(month * 100 + now.Day);
+		date = month * 100 + now.Day;
 		// Snow is certain on 1224 and 1225, has a one-in-ten chance on any January day, and never
 		// happens otherwise.
-		snowChance = (date != 1224) ? ((date != 1225) ? (((float)month == 1) ? 0.1f : 0f) : 1f) : 1f;
+		snowChance = (date != 1224) ? ((date != 1225) ? ((month == 1) ? 0.1f : 0f) : 1f) : 1f;
 		if (!(UnityEngine.Random.value >= snowChance)) {
 			itsWeatherIndex = 1;
 		}
@@ -45,7 +45,7 @@ public class WeatherMaster : MonoBehaviour
 		// Waits one frame before spawning snowmen so that other objects have finished their own
 		// Awake and Start; the default clear weather needs no setup.
 		if (0 < itsWeatherIndex) {
-			yield return (object) null;
+			yield return null;
 			this.WeatherChanged1();
 		}
 	}
@@ -58,26 +58,26 @@ public class WeatherMaster : MonoBehaviour
 		// matches no state and resets the sequence to zero.
 		if (input != string.Empty) {
 			if (itsInputStatus == 0) {
-				itsInputStatus = (int) ((!(input == "Y")) ? 0 : 1);
+				itsInputStatus = (!(input == "Y")) ? 0 : 1;
 			} else if (itsInputStatus == 1) {
-				itsInputStatus = (int) ((!(input == "U")) ? 0 : 2);
+				itsInputStatus = (!(input == "U")) ? 0 : 2;
 			} else if (itsInputStatus == 2) {
-				itsInputStatus = (int) ((!(input == "K")) ? 0 : 3);
+				itsInputStatus = (!(input == "K")) ? 0 : 3;
 			} else if (itsInputStatus == 3) {
-				itsInputStatus = (int) ((!(input == "I")) ? 0 : 4);
+				itsInputStatus = (!(input == "I")) ? 0 : 4;
 			} else {
-				itsInputStatus = (int) 0;
+				itsInputStatus = 0;
 			}
 		}
 		if (itsInputStatus == 4) {
-			itsInputStatus = (int) 0;
+			itsInputStatus = 0;
 			int nextIndex;
 			if (0 < itsWeatherIndex) {
 				nextIndex = 0;
 			} else {
 				nextIndex = 1;
 			}
-			itsWeatherIndex = (int) nextIndex;
+			itsWeatherIndex = nextIndex;
 			WeatherChanged2();
 		}
 	}
@@ -88,10 +88,10 @@ public class WeatherMaster : MonoBehaviour
 	/// </summary>
 	public virtual void RegistController (WeatherController theController)
 	{
-		theController.ChangeWeather((int) itsWeatherIndex);
+		theController.ChangeWeather(itsWeatherIndex);
 		if (itsControllerCount < itsMaxControllers) {
 			itsController[itsControllerCount] = theController;
-			itsControllerCount = (int) checked(itsControllerCount + 1);
+			itsControllerCount = itsControllerCount + 1;
 		}
 	}
 
@@ -103,21 +103,21 @@ public class WeatherMaster : MonoBehaviour
 	{
 		int index = default(int);
 		if (itsWeatherIndex == 1) {
-			itsSnowObjects[0] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(0f, 0.25f, 43f), Quaternion.identity);
-			itsSnowObjects[1] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(43f, 0.25f, 0f), Quaternion.identity);
-			itsSnowObjects[2] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(0f, 0.25f, -43f), Quaternion.identity);
-			itsSnowObjects[3] = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) itsSnowman, new Vector3(-43f, 0.25f, 0f), Quaternion.identity);
+			itsSnowObjects[0] = (GameObject) UnityEngine.Object.Instantiate(itsSnowman, new Vector3(0f, 0.25f, 43f), Quaternion.identity);
+			itsSnowObjects[1] = (GameObject) UnityEngine.Object.Instantiate(itsSnowman, new Vector3(43f, 0.25f, 0f), Quaternion.identity);
+			itsSnowObjects[2] = (GameObject) UnityEngine.Object.Instantiate(itsSnowman, new Vector3(0f, 0.25f, -43f), Quaternion.identity);
+			itsSnowObjects[3] = (GameObject) UnityEngine.Object.Instantiate(itsSnowman, new Vector3(-43f, 0.25f, 0f), Quaternion.identity);
 		} else {
 			index = 0;
 			for (; index < itsSnowObjects.Length; ) {
 				// The Unity null check skips empty slots and snowmen that are already destroyed.
-				if ((UnityEngine.Object) itsSnowObjects[index]) {
-					UnityEngine.Object.Destroy((UnityEngine.Object) itsSnowObjects[index]);
+				if (itsSnowObjects[index]) {
+					UnityEngine.Object.Destroy(itsSnowObjects[index]);
 				}
-				checked { ++index; }
+				++index;
 			}
 		}
-		((EnemiesCaster) ((Component) this).GetComponent(typeof(EnemiesCaster))).ChangeWeather(itsWeatherIndex);
+		((EnemiesCaster) GetComponent(typeof(EnemiesCaster))).ChangeWeather(itsWeatherIndex);
 	}
 
 	/// <summary>
@@ -130,7 +130,7 @@ public class WeatherMaster : MonoBehaviour
 			index = 0;
 			for (; index < itsControllerCount; ) {
 				itsController[index].ChangeWeather(itsWeatherIndex);
-				checked { ++index; }
+				++index;
 			}
 		}
 		WeatherChanged1();
