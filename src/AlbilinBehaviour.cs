@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Enemy AI that chases the player while in sight, jumps at close range, backs off after contact

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// After 0.7 s, raises the halo's particle emission to a fixed 30–40 range.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Angel hovers near y≈0.7, turns toward the player and rises away and self-destructs after GoAway.

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Same chase/jump/retreat AI as the other enemies, but with no search timeout. Losing sight only

@@ -229,18 +229,13 @@ public class BillboardCharacterHandler : MonoBehaviour
 	public virtual void CheckGround (float theBaseHight)
 	{
 		UnityEngine.Collider[] colliders = null;
-		UnityEngine.Collider hit = null;
 		Single groundHeight = 0;
 		groundHeight = theBaseHight;
 		// Samples at y=0 within the billboard radius for other objects named "KnockDown" and
 		// ignores this character's own one.
 		colliders = Physics.OverlapSphere(new Vector3(itsTransform.position.x, 0f, itsTransform.position.z), 0.5f * itsBillboardSize);
 		if (colliders != null) {
-			System.Collections.IEnumerator enumerator = colliders.GetEnumerator() as System.Collections.IEnumerator;
-			while (enumerator.MoveNext()) {
-				object item = enumerator.Current;
-				if (!(item is UnityEngine.Collider)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Collider));
-				hit = (UnityEngine.Collider) item;
+			foreach (UnityEngine.Collider hit in colliders) {
 				if (hit.gameObject != itsKnockDown && hit.gameObject.name == "KnockDown") {
 					groundHeight = Mathf.Max(groundHeight, hit.transform.position.y);
 				}

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Briefly tilts the camera 0.8° on x to simulate an impact.

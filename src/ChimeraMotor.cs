@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Flies forward at constant speed, turning toward the player when far and wandering when near.

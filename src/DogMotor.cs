@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Dog runs a square track of about ±46.5 units centred on the origin, turning at each edge.

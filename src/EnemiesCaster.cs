@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class EnemiesCaster : MonoBehaviour
@@ -25,7 +24,7 @@ public class EnemiesCaster : MonoBehaviour
     public virtual GameObject GetEnemy(int theIndex)
     {
         GameObject obj = null;
-        if (0 <= theIndex && theIndex < Extensions.get_length(itsEnemies))
+        if (0 <= theIndex && theIndex < itsEnemies.Length)
         {
             if (isWtMode)
             {

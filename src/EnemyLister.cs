@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Shows a row of enemy faces at the bottom of the GUI. Slots are handed out in order and are

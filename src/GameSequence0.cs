@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class GameSequence0 : MonoBehaviour
@@ -49,23 +48,15 @@ public class GameSequence0 : MonoBehaviour
 
 	private int CountEnemies()
 	{
-		GameObject go = null;
 		int count = default(int);
 		count = 0;
 		if (itsGameEnemies != null)
 		{
-			System.Collections.IEnumerator enumerator = itsGameEnemies.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (GameObject enemy in itsGameEnemies)
 			{
-				object current = enumerator.Current;
-				if (!(current is GameObject))
-				{
-					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(GameObject));
-				}
-				go = (GameObject)current;
 				// An enemy counts as alive only while above ground level; spawns at y = -0.65
 				// count only once they rise above 0.
-				if (0 < go.transform.position.y)
+				if (0 < enemy.transform.position.y)
 				{
 					count = count + 1;
 				}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class GameSequence1 : MonoBehaviour
@@ -53,21 +52,13 @@ public class GameSequence1 : MonoBehaviour
 
 	private int CountEnemies()
 	{
-		GameObject go = null;
 		int count = default(int);
 		count = 0;
 		if (itsGameEnemies != null)
 		{
-			System.Collections.IEnumerator enumerator = itsGameEnemies.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (GameObject enemy in itsGameEnemies)
 			{
-				object current = enumerator.Current;
-				if (!(current is GameObject))
-				{
-					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(GameObject));
-				}
-				go = (GameObject)current;
-				if (0 < go.transform.position.y)
+				if (0 < enemy.transform.position.y)
 				{
 					count = count + 1;
 				}

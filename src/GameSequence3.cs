@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
 
 /// <summary>
 /// Spawns eight rounds of four enemies, alternating the two prefabs from the inner ring outward,
@@ -127,25 +126,16 @@ public class GameSequence3 : UnityEngine.MonoBehaviour
 	/// </summary>
 	private int CountEnemies()
 	{
-		UnityEngine.GameObject gameObject = null;
 		int result;
-		result = default(int);
 		result = 0;
 		if (itsGameEnemies != null)
 		{
-			IEnumerator enumerator = itsGameEnemies.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.GameObject enemy in itsGameEnemies)
 			{
-				object current = enumerator.Current;
-				// Boo coercion is kept for UnityScript semantics; array items are already
-				// GameObjects, so this branch is normally skipped.
-				if (!(current is UnityEngine.GameObject))
-					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
-				gameObject = (UnityEngine.GameObject)current;
 				// Reads transform on every captured entry, so an entry destroyed since the scan
 				// throws here rather than being skipped.
-				if (!(0 >= gameObject.transform.position.y))
-					result = checked(result + 1);
+				if (!(0 >= enemy.transform.position.y))
+					result = result + 1;
 			}
 		}
 		return result;

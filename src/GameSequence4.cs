@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
 
 /// <summary>
 /// Opens with eight enemies close to the centre, then outer rings at growing range, then waits for
@@ -96,21 +95,14 @@ public class GameSequence4 : UnityEngine.MonoBehaviour
 	/// </summary>
 	private int CountEnemies()
 	{
-		UnityEngine.GameObject gameObject = null;
 		int result;
-		result = default(int);
 		result = 0;
 		if (itsGameEnemies != null)
 		{
-			IEnumerator enumerator = itsGameEnemies.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.GameObject enemy in itsGameEnemies)
 			{
-				object current = enumerator.Current;
-				if (!(current is UnityEngine.GameObject))
-					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
-				gameObject = (UnityEngine.GameObject)current;
-				if (!(0 >= gameObject.transform.position.y))
-					result = checked(result + 1);
+				if (!(0 >= enemy.transform.position.y))
+					result = result + 1;
 			}
 		}
 		return result;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using UnityScript.Lang;
 
 /// <summary>
 /// Spawns eight outer enemies in one frame, waits for the player to reach 25 units from the origin,
@@ -86,21 +85,14 @@ public class GameSequence5 : UnityEngine.MonoBehaviour
 
 	private int CountEnemies()
 	{
-		UnityEngine.GameObject gameObject = null;
 		int result;
-		result = default(int);
 		result = 0;
 		if (itsGameEnemies != null)
 		{
-			IEnumerator enumerator = itsGameEnemies.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (UnityEngine.GameObject enemy in itsGameEnemies)
 			{
-				object current = enumerator.Current;
-				if (!(current is UnityEngine.GameObject))
-					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
-				gameObject = (UnityEngine.GameObject)current;
-				if (!(0 >= gameObject.transform.position.y))
-					result = checked(result + 1);
+				if (!(0 >= enemy.transform.position.y))
+					result = result + 1;
 			}
 		}
 		return result;

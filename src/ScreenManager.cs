@@ -49,7 +49,6 @@ public class ScreenManager : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start ()
 	{
 		ScreenManagerCamera[] theScreenManagerCameras = null;
-		ScreenManagerCamera theScreenManagerCamera = null;
 		ScreenManagerGui[] theScreenManagerGuis = null;
 		while (true) {
 			// Cameras and GUIs are only touched when the size changes; Awake seeds the design
@@ -60,21 +59,14 @@ public class ScreenManager : MonoBehaviour
 				SetupAspect();
 				theScreenManagerCameras = (ScreenManagerCamera[]) UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerCamera));
 				if (theScreenManagerCameras != null) {
-					System.Collections.IEnumerator cameraEnumerator = theScreenManagerCameras.GetEnumerator() as System.Collections.IEnumerator;
-					while (cameraEnumerator.MoveNext()) {
-						object item = cameraEnumerator.Current;
-						if (!(item is ScreenManagerCamera)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(ScreenManagerCamera));
-						theScreenManagerCamera = (ScreenManagerCamera) item;
+					foreach (ScreenManagerCamera theScreenManagerCamera in theScreenManagerCameras) {
 						theScreenManagerCamera.ChangeAspect(itsAspectScale);
 					}
 				}
 				theScreenManagerGuis = (ScreenManagerGui[]) UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerGui));
 				if (theScreenManagerGuis != null) {
-					int index = 0;
-					ScreenManagerGui[] guis = theScreenManagerGuis;
-					for (int count = guis.Length; index < count; ) {
-						guis[index].ChangeMatrix(GetGuiMatrix(Vector2.zero, 1f, 0f));
-						checked { ++index; }
+					foreach (ScreenManagerGui theScreenManagerGui in theScreenManagerGuis) {
+						theScreenManagerGui.ChangeMatrix(GetGuiMatrix(Vector2.zero, 1f, 0f));
 					}
 				}
 			}
