@@ -81,26 +81,26 @@ public class AlbilinBehaviour : MonoBehaviour
                 if (this.itsTargetViewer.IsTargetInSight())
                 {
                     Vector3 targetPosition;
-                    Vector2 vector;
-                    float magnitude;
+                    Vector2 targetDirection;
+                    float targetDistance;
                     if (!this.isTargetInSight)
                     {
                         this.isTargetInSight = true;
                     }
                     targetPosition = this.itsTargetViewer.GetTargetPosition();
                     this.itsEnemyMotor.SetMoveTarget(targetPosition);
-                    vector = this.itsTargetViewer.GetTargetDirection();
-                    magnitude = vector.magnitude;
+                    targetDirection = this.itsTargetViewer.GetTargetDirection();
+                    targetDistance = targetDirection.magnitude;
                     // Closer than 1.2 units in the viewer's plane counts as contact and triggers a
                     // 2 s retreat. Otherwise the enemy may jump, but only if it is grounded, the
                     // target is in front within itsJumpAngle and nearer than itsJumpDistance, and
                     // the target itself is low.
-                    if (magnitude >= 1.2f)
+                    if (targetDistance >= 1.2f)
                     {
                         if ((this.itsTransform.position.y < 0.5f) &&
-                            (Vector2.Angle(vector, Vector2.up) < this.itsJumpAngle) &&
+                            (Vector2.Angle(targetDirection, Vector2.up) < this.itsJumpAngle) &&
                             (targetPosition.y < 0.6f) &&
-                            (magnitude < this.itsJumpDistance))
+                            (targetDistance < this.itsJumpDistance))
                         {
                             this.itsEnemyMotor.CommandJump();
                         }

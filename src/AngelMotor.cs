@@ -56,10 +56,10 @@ public class AngelMotor : MonoBehaviour
     public virtual void FixedUpdate()
     {
         Vector3 localPosition;
-        float euler;
+        float rotationSpeed;
         localPosition = this.itsTransform.InverseTransformPoint(AngelMotor.itsPlayerTransform.position);
         this.itsPlayerDirection = new Vector2(localPosition.x, localPosition.z);
-        euler = 0f;
+        rotationSpeed = 0f;
         // When low, the turn rate grows as the player gets nearer: at distance 4, (11-4)*6 =
         // 42°/s. When high, it snaps round at 1080°/s whenever it is more than 30° off.
         if (this.itsTransform.position.y < 1f)
@@ -67,14 +67,14 @@ public class AngelMotor : MonoBehaviour
             if ((this.itsPlayerDirection.magnitude < 10f) &&
                 (Vector2.Angle(this.itsPlayerDirection, Vector2.up) > 1f))
             {
-                euler = (11f - this.itsPlayerDirection.magnitude) * ((0f < this.itsPlayerDirection.x) ? 6f : -6f);
+                rotationSpeed = (11f - this.itsPlayerDirection.magnitude) * ((0f < this.itsPlayerDirection.x) ? 6f : -6f);
             }
         }
         else if (Vector2.Angle(this.itsPlayerDirection, Vector2.up) > 30f)
         {
-            euler = ((0f < this.itsPlayerDirection.x) ? 1080f : -1080f);
+            rotationSpeed = ((0f < this.itsPlayerDirection.x) ? 1080f : -1080f);
         }
-        this.itsTransform.Rotate((Vector3.up * euler) * Time.deltaTime);
+        this.itsTransform.Rotate((Vector3.up * rotationSpeed) * Time.deltaTime);
         // Vertical states: negative means sinking, 0.05 means bobbing up to 0.72, and 1 or more
         // means leaving. The angel is destroyed above y 2.5.
         if (this.itsSpeedV < 0f)

@@ -67,25 +67,25 @@ public class BaronBehaviour : MonoBehaviour
                 if (this.itsTargetViewer.IsTargetInSight())
                 {
                     Vector3 targetPosition;
-                    Vector2 vector;
-                    float magnitude;
+                    Vector2 targetDirection;
+                    float targetDistance;
                     if (!this.isTargetInSight)
                     {
                         this.isTargetInSight = true;
                     }
                     targetPosition = this.itsTargetViewer.GetTargetPosition();
                     this.itsEnemyMotor.SetMoveTarget(targetPosition);
-                    vector = this.itsTargetViewer.GetTargetDirection();
-                    magnitude = vector.magnitude;
+                    targetDirection = this.itsTargetViewer.GetTargetDirection();
+                    targetDistance = targetDirection.magnitude;
                     // Contact inside 1.2 units gives a 3 s retreat. A jump needs the enemy
                     // grounded, the target low (below y 1), facing within itsJumpAngle, and nearer
                     // than itsJumpDistance.
-                    if (magnitude >= 1.2f)
+                    if (targetDistance >= 1.2f)
                     {
                         if ((this.itsTransform.position.y < 0.5f) &&
-                            (Vector2.Angle(vector, Vector2.up) < this.itsJumpAngle) &&
+                            (Vector2.Angle(targetDirection, Vector2.up) < this.itsJumpAngle) &&
                             (targetPosition.y < 1f) &&
-                            (magnitude < this.itsJumpDistance))
+                            (targetDistance < this.itsJumpDistance))
                         {
                             this.itsEnemyMotor.CommandJump();
                         }

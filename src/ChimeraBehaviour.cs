@@ -27,15 +27,15 @@ public class ChimeraBehaviour : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Start()
     {
-        float num;
-        num = 0f;
+        float distance;
+        distance = 0f;
         yield return new WaitForSeconds(25f);
         for (;;)
         {
-            num = this.itsTransform.position.magnitude;
-            if (num < 250f)
+            distance = this.itsTransform.position.magnitude;
+            if (distance < 250f)
             {
-                if (num < 170f)
+                if (distance < 170f)
                 {
                     this.itsAudio.Play();
                 }

@@ -40,14 +40,14 @@ public class ChimeraMotor : MonoBehaviour
     public virtual void Update()
     {
         Vector3 localPosition;
-        float magnitude;
+        float distance;
         localPosition = this.itsTransform.InverseTransformPoint(this.itsTargetTransform.position);
-        magnitude = localPosition.magnitude;
+        distance = localPosition.magnitude;
         if (this.isTurning)
         {
             // Hysteresis: turning stops inside itsTurnDistance and restarts only beyond 1.1×. For
             // example, with 100 it stops under 100 and restarts above 110.
-            if (magnitude < this.itsTurnDistance)
+            if (distance < this.itsTurnDistance)
             {
                 this.isTurning = false;
                 this.itsAwayMode = !this.itsAwayMode;
@@ -56,7 +56,7 @@ public class ChimeraMotor : MonoBehaviour
                 this.itsSpeedR = ((!this.itsAwayMode) ? (this.itsMaxRotation * (UnityEngine.Random.value - 0.5f)) : (-this.itsSpeedR));
             }
         }
-        else if ((this.itsTurnDistance * 1.1f) < magnitude)
+        else if ((this.itsTurnDistance * 1.1f) < distance)
         {
             this.isTurning = true;
         }

@@ -23,22 +23,22 @@ public class EnemiesCaster : MonoBehaviour
     /// </summary>
     public virtual GameObject GetEnemy(int theIndex)
     {
-        GameObject obj = null;
+        GameObject prefab = null;
         if (0 <= theIndex && theIndex < itsEnemies.Length)
         {
             if (isWtMode)
             {
                 // Any missing weather variant falls back to the normal prefab.
-                obj = ((!itsEnemiesWt[theIndex]) ? itsEnemies[theIndex] : itsEnemiesWt[theIndex]);
+                prefab = ((!itsEnemiesWt[theIndex]) ? itsEnemies[theIndex] : itsEnemiesWt[theIndex]);
             }
             else
             {
-                obj = itsEnemies[theIndex];
+                prefab = itsEnemies[theIndex];
             }
         }
-        if (!obj)
-            obj = itsEnemies[0];
-        return obj;
+        if (!prefab)
+            prefab = itsEnemies[0];
+        return prefab;
     }
 
     public virtual void ChangeWeather(int theValue)

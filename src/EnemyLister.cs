@@ -34,29 +34,29 @@ public class EnemyLister : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        int num;
-        int num2;
-        int num3;
+        int index;
+        int left;
+        int top;
         if (0 < this.itsEnemyCount)
         {
             GUI.matrix = this.itsGuiMatrix;
-            num = 0;
-            for (; num < this.itsEnemyCount; num++)
+            index = 0;
+            for (; index < this.itsEnemyCount; index++)
             {
-                if (itsEnemyFace[num])
+                if (itsEnemyFace[index])
                 {
                     // Slots are 24 px apart starting at x 4, at y 578 in GUI-matrix space. Downed
                     // enemies show a half-height face with the down icon over it.
-                    num2 = num * 24 + 4;
-                    num3 = 578;
-                    if (itsDownFlag[num])
+                    left = index * 24 + 4;
+                    top = 578;
+                    if (itsDownFlag[index])
                     {
-                        GUI.DrawTexture(new Rect(num2, num3 + 8, 24f, 8f), itsEnemyFace[num]);
-                        GUI.DrawTexture(new Rect(num2 + 4, num3, 16f, 16f), itsDownFacePicture);
+                        GUI.DrawTexture(new Rect(left, top + 8, 24f, 8f), itsEnemyFace[index]);
+                        GUI.DrawTexture(new Rect(left + 4, top, 16f, 16f), itsDownFacePicture);
                     }
                     else
                     {
-                        GUI.DrawTexture(new Rect(num2, num3, 24f, 16f), itsEnemyFace[num]);
+                        GUI.DrawTexture(new Rect(left, top, 24f, 16f), itsEnemyFace[index]);
                     }
                 }
             }
@@ -69,20 +69,20 @@ public class EnemyLister : MonoBehaviour
     /// </summary>
     public virtual int EnemyArrive()
     {
-        int num;
-        num = 0;
+        int index;
+        index = 0;
         if (this.itsEnemyCount < this.itsMaxEnemys)
         {
-            num = this.itsEnemyCount;
-            this.itsEnemyFace[num] = this.itsDummyFacePicture;
-            this.itsDownFlag[num] = false;
+            index = this.itsEnemyCount;
+            this.itsEnemyFace[index] = this.itsDummyFacePicture;
+            this.itsDownFlag[index] = false;
             this.itsEnemyCount++;
         }
         else
         {
-            num = -1;
+            index = -1;
         }
-        return num;
+        return index;
     }
 
     public virtual void EnemyFace(int theIndex, Texture theFace)
@@ -110,19 +110,19 @@ public class EnemyLister : MonoBehaviour
     /// </summary>
     private void EnemyTest()
     {
-        int num;
-        bool flag;
+        int index;
+        bool allGone;
         if (0 < this.itsEnemyCount)
         {
-            flag = true;
-            num = 0;
-            while (num < this.itsEnemyCount)
+            allGone = true;
+            index = 0;
+            while (index < this.itsEnemyCount)
             {
-                if (itsEnemyFace[num])
-                    flag = false;
-                num++;
+                if (itsEnemyFace[index])
+                    allGone = false;
+                index++;
             }
-            if (flag)
+            if (allGone)
                 this.itsEnemyCount = 0;
         }
     }

@@ -46,7 +46,7 @@ public class WeatherMaster : MonoBehaviour
 		// Awake and Start; the default clear weather needs no setup.
 		if (0 < itsWeatherIndex) {
 			yield return null;
-			this.WeatherChanged1();
+			this.ChangeSnowmenAndEnemies();
 		}
 	}
 
@@ -78,7 +78,7 @@ public class WeatherMaster : MonoBehaviour
 				nextIndex = 1;
 			}
 			itsWeatherIndex = nextIndex;
-			WeatherChanged2();
+			WeatherChanged();
 		}
 	}
 
@@ -99,7 +99,7 @@ public class WeatherMaster : MonoBehaviour
 	/// Index 1 spawns four snowmen 43 units from the origin on each axis; any other index destroys
 	/// whichever snowmen still exist.
 	/// </summary>
-	private void WeatherChanged1 ()
+	private void ChangeSnowmenAndEnemies ()
 	{
 		int index = default(int);
 		if (itsWeatherIndex == 1) {
@@ -123,7 +123,7 @@ public class WeatherMaster : MonoBehaviour
 	/// <summary>
 	/// Controllers are told first, then the snowmen and the EnemiesCaster are updated.
 	/// </summary>
-	private void WeatherChanged2 ()
+	private void WeatherChanged ()
 	{
 		int index = default(int);
 		if (0 < itsControllerCount) {
@@ -133,6 +133,6 @@ public class WeatherMaster : MonoBehaviour
 				++index;
 			}
 		}
-		WeatherChanged1();
+		ChangeSnowmenAndEnemies();
 	}
 }
