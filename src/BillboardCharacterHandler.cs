@@ -110,14 +110,13 @@ public class BillboardCharacterHandler : MonoBehaviour
 		if (!itsCamera) {
 			itsCamera = Camera.main;
 			itsCameraTransform = itsCamera.transform;
-			// Converts the vertical field of view to the horizontal half-angle; 0.017453292 is
-			// degrees to radians.
-			halfAngle = Mathf.Atan(Mathf.Tan(itsCamera.fieldOfView * 0.017453292f / 2f) * itsCamera.aspect);
+			// Converts the vertical field of view to the horizontal half-angle.
+			halfAngle = Mathf.Atan(Mathf.Tan(itsCamera.fieldOfView * Mathf.Deg2Rad / 2f) * itsCamera.aspect);
 			itsViewTestAs = -0.5f / Mathf.Sin(halfAngle);
 			itsViewTestBs = Mathf.Tan(1.5707964f - halfAngle);
 			// This is the distance at which one unit covers one screen pixel; the per-instance
 			// distance cutoff scales it by billboard size.
-			itsViewTestCs = Screen.height / 2 / Mathf.Tan(itsCamera.fieldOfView * 0.017453292f / 2f);
+			itsViewTestCs = Screen.height / 2 / Mathf.Tan(itsCamera.fieldOfView * Mathf.Deg2Rad / 2f);
 		}
 		itsViewTestA = itsViewTestAs * itsBillboardSize;
 		itsViewTestB = itsViewTestBs;

@@ -88,12 +88,11 @@ public class GamePlayerController : MonoBehaviour
                 {
                     itsSpeedF = 0;
                     // It finishes only when aimed within 0.2 degrees and settled at height 0.51 or
-                    // less. The Asin times 57.29578 (radians to degrees) snaps off the last of the
-                    // heading error.
+                    // less. The Asin, turned into degrees, snaps off the last of the heading error.
                     if (!(angle >= 0.2f))
                         if (!(itsTransform.position.y >= 0.51f))
                         {
-                            itsTransform.Rotate(Vector3.up * Mathf.Asin(flatCenter.normalized.x) * 57.29578f);
+                            itsTransform.Rotate(Vector3.up * Mathf.Asin(flatCenter.normalized.x) * Mathf.Rad2Deg);
                             itsSpeedR = 0;
                             StartCoroutine(StopAutoDrive());
                         }
