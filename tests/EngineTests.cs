@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The first tests through the scripts: scores, knock-down, timer, stomping and the menu click.</summary>
-public class FirstTests
+/// <summary>Scores, knock-down markers, the timer, stomping and the menu click, through the scripts.</summary>
+public class EngineTests
 {
 	[Fact]
 	public void ScoreManagerKeepsTheBetterTimeAndCountsFailures()
